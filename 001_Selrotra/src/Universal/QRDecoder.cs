@@ -1,0 +1,45 @@
+using System;
+using System.Text;
+using SkiaSharp;
+
+namespace Selrotra.Universal
+{
+    /// <summary>
+    /// Decodes a photo by binarising it at falling thresholds until ZXing reads a code.
+    /// </summary>
+    class QRDecoder
+    {
+        ZXing.SkiaSharp.BarcodeReader reader = new ZXing.SkiaSharp.BarcodeReader();
+
+        public string Decode(SKBitmap bmp)
+        {
+            ImageFunctions imgfunc = new ImageFunctions();
+            // Tries thresholds 224, 208, … 32 (13 passes); the bound ends the loop before the byte
+            // would wrap below zero.
+            for (byte i = 0xE0; i > 0x11; i -= 0x10)
+            {
+                Logger.Log("QR threshold", i.ToString());
+                SKBitmap threshBmp = imgfunc.ThresholdBitmap(bmp, i);
+                var result = reader.Decode(threshBmp);
+                if(result != null)
+                {
+                    var text = "";
+                    if(result.Text.Contains("?strip="))
+                    {
+                      // Keeps everything after the first "?strip=", including any later query
+                      // text.
+                      int stripIndex = result.Text.IndexOf("?strip=",0);
+                      // length of "?strip="
+                      text = result.Text.Substring(stripIndex + 7);
+                      
+                    }
+                    else
+                        text = result.Text;
+                    // The first threshold that decodes wins; lower ones are not tried.
+                    return text;
+                }
+            }
+            throw new BravebexException(Localizer.GetString("QR Code not readable!"));
+        }
+    }
+}
