@@ -5,6 +5,7 @@ using Hoho.Android.UsbSerial.Util;
 using Selrotra.Universal;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Selrotra.Droid.BackgroundDependency_Android))]
 namespace Selrotra.Droid
 {
   /// <summary>
