@@ -637,6 +637,9 @@ namespace Selrotra
                 {
                     toolStripStatusLabel_Connected.Text = bravebexDevice.TypeName + " " + Universal.Localizer.GetString("connected");
                     toolStripStatusLabel_Color.BackColor = System.Drawing.Color.LightGreen;
+                    // With the device connected its ID is the server user: the password is checked
+                    // here, retried on later ticks until the server answers.
+                    await API_Connection_Check();
                 }
                 else
                 {
@@ -1078,11 +1081,11 @@ namespace Selrotra
                 if (Settings.Default.GuiLang == "ar")
                 {
                     // Arabic
-                    return @"{\rtf1\ansi\ansicpg1252\deff0\nouicompat\deflang1031{\fonttbl{\f0\fnil\fcharset0 Arial; }{\f1\fnil\fcharset2 Symbol; }}{\*\generator Riched20 10.0.19041}\viewkind4\uc1" + "\r\n" +
+                    return @"{\rtf1\ansi\ansicpg1252\deff0\nouicompat\deflang1031{\fonttbl{\f0\fnil\fcharset0 Arial;}{\f1\fnil\fcharset2 Symbol;}}{\*\generator Riched20 10.0.19041}\viewkind4\uc1" + "\r\n" +
                               @"\pard{\pntext\qr}{\*\pn\pnlvlblt\pnf1\pnindent0{\pntxtb\'B7}}\fi-360\li720\sl276\slmult1\f0\fs26\lang7 " + RTFText + @" }" + '\0';
                 }
                 else
-                    return @"{\rtf1\ansi\ansicpg1252\deff0\nouicompat\deflang1031{\fonttbl{\f0\fnil\fcharset0 Arial; }{\f1\fnil\fcharset2 Symbol; }}{\*\generator Riched20 10.0.19041}\viewkind4\uc1" + "\r\n" +
+                    return @"{\rtf1\ansi\ansicpg1252\deff0\nouicompat\deflang1031{\fonttbl{\f0\fnil\fcharset0 Arial;}{\f1\fnil\fcharset2 Symbol;}}{\*\generator Riched20 10.0.19041}\viewkind4\uc1" + "\r\n" +
                               @"\pard{\pntext\f1\'B7\tab}{\*\pn\pnlvlblt\pnf1\pnindent0{\pntxtb\'B7}}\fi-360\li720\sl276\slmult1\f0\fs26\lang7 " + RTFText + @" }" + '\0';
             }
         }
