@@ -31,6 +31,49 @@ namespace MaterialSkin.Controls
             formStyle = FormStyles.ActionBar_40;
             drawer = new DrawerStrip(this) { Dock = DockStyle.Left, Width = 200, Visible = false };
             Controls.Add(drawer);
+            base.FormBorderStyle = FormBorderStyle.None;
+        }
+
+        // The window has no system frame: the form draws its title bar with a close box and is moved by dragging it.
+        public new FormBorderStyle FormBorderStyle { get; set; } = FormBorderStyle.Sizable;
+
+        private Point dragStart;
+        private bool dragging;
+
+        private Rectangle CloseBox
+        {
+            get
+            {
+                int status = Math.Min(StatusBarHeight, Padding.Top);
+                return ControlBox && Padding.Top > status ? new Rectangle(ClientSize.Width - 48, status, 48, Padding.Top - status) : Rectangle.Empty;
+            }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (e.Button != MouseButtons.Left)
+                return;
+            if (CloseBox.Contains(e.Location))
+                Close();
+            else if (e.Y < Padding.Top && WindowState == FormWindowState.Normal)
+            {
+                dragging = true;
+                dragStart = e.Location;
+            }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (dragging)
+                Location = new Point(Location.X + e.X - dragStart.X, Location.Y + e.Y - dragStart.Y);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            dragging = false;
         }
 
         public FormStyles FormStyle
@@ -123,6 +166,9 @@ namespace MaterialSkin.Controls
             Rectangle titleRect = top > status ? new Rectangle(16, status, ClientSize.Width - 32, top - status) : new Rectangle(16, 0, ClientSize.Width - 32, top);
             TextRenderer.DrawText(e.Graphics, Text, skin.GetFont(MaterialSkinManager.fontType.H6), titleRect, skin.ColorScheme.TextColor,
                 TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            if (!CloseBox.IsEmpty)
+                TextRenderer.DrawText(e.Graphics, "X", skin.GetFont(MaterialSkinManager.fontType.H6), CloseBox, skin.ColorScheme.TextColor,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         }
 
         // One entry per tab page (icon from the tab control's ImageList, page text); a click selects the page.
