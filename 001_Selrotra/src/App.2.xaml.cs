@@ -1,14 +1,9 @@
 using System.Net.Http;
 using System.Net.NetworkInformation;
 using System.Reflection;
-using Acr.UserDialogs;
 using InTheHand.Net.Bluetooth;
 using InTheHand.Net.Sockets;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Schema;
-using Plugin.BluetoothLE;
-using Plugin.Fingerprint;
-using Plugin.Geolocator;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
@@ -16,21 +11,11 @@ using Xamarin.Forms.Xaml.Internals;
 using XF.Material.Forms.Resources;
 using XF.Material.Forms.Resources.Typography;
 using XF.Material.Forms.UI;
-using ZXing.Net.Mobile.Forms;
-using miModo = Selrotra.Views.miModo;
-using ZXing.Mobile;
 
 namespace Selrotra
 {
     public partial class App : Application
     {
-        public App()
-        {
-            InitializeComponent();
-            // Resources must exist before the start page is created so its styles resolve.
-            MainPage = new NavigationPage(new Views.miModo());
-        }
-
         private void InitializeComponent()
         {
             var red = Color.FromHex("#FF0000");

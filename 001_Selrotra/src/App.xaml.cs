@@ -1,7 +1,6 @@
 using Plugin.DownloadManager;
 using Plugin.DownloadManager.Abstractions;
 using Xamarin.Forms;
-using BravebexMobileGUI;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.PlatformConfiguration;
 using XF.Material.Forms.UI.Dialogs;
@@ -32,9 +31,11 @@ namespace Selrotra
             Xamarin.Forms.Application.Current.UserAppTheme = osTheme;
 
             XF.Material.Forms.Material.Init(this);
-            XF.Material.Forms.Material.Use("Material.Configuration");
+            XF.Material.Forms.Material.Use("Material.Style");
 
             new Localizer(BravebexProperty.GuiLang);
+            // The pages' resource texts (AppResources) follow the same GUI language.
+            Selrotra.Resources.AppResources.Culture = new System.Globalization.CultureInfo(BravebexProperty.GuiLang);
 
             Xamarin.Forms.Svg.SvgImageSource.RegisterAssembly();
 

@@ -130,7 +130,7 @@ namespace Selrotra.Views
 
                 // Validate QRCode on Server:
                 TestStripValidationResult tsvr = await App.restAPI.ValidateQRCode(stripID);
-                if (tsvr.result == TestStripValidationResult.Validation.ERROR) throw new BravebexException(Localizer.GetString("Test is not registered!"));
+                if (tsvr.result == TestStripValidationResult.Validation.STRIP_NOT_REGISTERED) throw new BravebexException(Localizer.GetString("Test is not registered!"));
                 if (tsvr.result == TestStripValidationResult.Validation.ALREADY_USED) throw new BravebexException(Localizer.GetString("Test is already scanned!"));
 
                 this.materialProgressBar2.Progress = 1.0;

@@ -1,12 +1,9 @@
-using Selrotra.Dataset;
-using Selrotra.Localization;
 using Selrotra.Resources;
 using SkiaSharp;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Selrotra.Views {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RegisterTestPage : ContentPage {
 		
 		private enum FieldMarker {

@@ -38,6 +38,7 @@ namespace Selrotra.Views
         public RegisterTestPage()
         {
             InitializeComponent();
+            mLB_Autocomplete.ItemTemplate = CreateAutocompleteItemTemplate();
 
             UpdateLayout();
 

@@ -12,7 +12,6 @@ using Android.Content;
 using Android.Runtime;
 using Android.OS;
 using InTheHand.Net.Sockets;
-using Android.Bluetooth.LE;
 
 namespace Selrotra.Views
 {

@@ -6,6 +6,8 @@ using Selrotra.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomPicker), typeof(Selrotra.Droid.CustomPickerRenderer))]
+
 namespace Selrotra.Droid
 {
   public class CustomPickerRenderer: PickerRenderer

@@ -14,6 +14,14 @@ namespace Selrotra.Droid {
         static Resource() {
             global::Android.Runtime.ResourceIdManager.UpdateIdValues();
         }
+        
+        public partial class Layout {
+            
+            // Values as aapt numbers this app's own resources (Resources/layout/Tabbar.xml, Toolbar.xml).
+            public const int Tabbar = 0x7f040000;
+            
+            public const int Toolbar = 0x7f040001;
+        }
     }
 }
 #pragma warning restore 1591
