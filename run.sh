@@ -35,9 +35,9 @@ run_tests() {
     dotnet test -c Release tests/Selrotra.Core.Tests/Selrotra.Core.Tests.csproj
     dotnet test -c Release tests/Selrotra.Mobile.Tests/Selrotra.Mobile.Tests.csproj
     dotnet build -c Release -v q -nologo tests/Selrotra.Desktop.Tests/Selrotra.Desktop.Tests.csproj
-    LD_PRELOAD=$ROOT/$DEVICE_BIN/libmonopty.so xvfb-run -a mono \
+    LD_PRELOAD=$ROOT/$DEVICE_BIN/libmonopty.so xvfb-run -a -s "-screen 0 1280x1024x24" mono \
         "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-        tests/Selrotra.Desktop.Tests/bin/Release/net48/Selrotra.Desktop.Tests.dll
+        tests/Selrotra.Desktop.Tests/bin/Release/Selrotra.Desktop.Tests.dll -noshadow
 }
 
 # The scans the device stand-in serves: FRONT, BACK, UV name image files; without them, scans in the geometry
