@@ -59,7 +59,9 @@ make_scans() {
 # The update the server stand-in offers: version 1.1.0 of both programs.
 make_updates() {
     mkdir -p "$STATE/updates"
-    printf '#!/bin/sh\necho "Selrotra 1.1.0 installer stand-in"\n' > "$STATE/updates/Selrotra-1.1.0.exe"
+    # the desktop's installer stand-in: a program that only says what it is (the desktop starts it after the download)
+    printf 'class Installer { static void Main() { System.Console.WriteLine("Selrotra 1.1.0 installer stand-in"); } }\n' > "$STATE/installer.cs"
+    mcs -nologo -out:"$STATE/updates/Selrotra-1.1.0.exe" "$STATE/installer.cs" >/dev/null
     printf 'Selrotra 1.1.0 package stand-in\n' > "$STATE/updates/selrotra-1.1.0.apk"
     cat > "$STATE/updates/update.json" <<'EOF'
 [
@@ -73,6 +75,8 @@ wait_port() {
     for _ in $(seq 100); do (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return; sleep 0.2; done
     echo "nothing answers on 127.0.0.1:$1" >&2; exit 1
 }
+
+SERVER_BIN_DLL=stubs/EvaluationServer/bin/Release/net10.0/EvaluationServer.dll
 
 start_stand_ins() {
     mkdir -p "$STATE"
@@ -91,23 +95,24 @@ start_stand_ins() {
     for _ in $(seq 50); do [ -e "$SERIAL_DEVICE" ] && break; sleep 0.2; done
     echo "device $DEVICE_ID: serial $SERIAL_DEVICE, Wi-Fi 127.0.0.1; server http://127.0.0.1:$SERVER_PORT/ (password $DEVICE_PASSWORD)"
 }
-SERVER_BIN_DLL=stubs/EvaluationServer/bin/Release/net10.0/EvaluationServer.dll
 
 # Points the desktop program's server address (Selrotra.exe.config) at the server stand-in.
 desktop() {
     sed -i "/name=\"ServerAddress\"/{n;s|<value>.*</value>|<value>http://127.0.0.1:$SERVER_PORT/</value>|}" \
         "$DESKTOP_BIN/Selrotra.exe.config"
+    # Mono names another process after its executable: run through a copy of the runtime named like the
+    # program, so that the single-instance check finds a running copy as it does on Windows.
+    cp "$(readlink -f "$(command -v mono)")" "$DESKTOP_BIN/Selrotra"
     if [ -n "${DISPLAY:-}" ]; then
-        LD_PRELOAD=$ROOT/$DEVICE_BIN/libmonopty.so mono "$DESKTOP_BIN/Selrotra.exe"
+        LD_PRELOAD=$ROOT/$DEVICE_BIN/libmonopty.so "$DESKTOP_BIN/Selrotra" "$DESKTOP_BIN/Selrotra.exe"
     else
-        LD_PRELOAD=$ROOT/$DEVICE_BIN/libmonopty.so xvfb-run -a -s "-screen 0 1280x900x24" mono "$DESKTOP_BIN/Selrotra.exe"
+        LD_PRELOAD=$ROOT/$DEVICE_BIN/libmonopty.so xvfb-run -a -s "-screen 0 1280x900x24" "$DESKTOP_BIN/Selrotra" "$DESKTOP_BIN/Selrotra.exe"
     fi
 }
 
 mobile() {
     export ANDROID_PREFERENCES=${ANDROID_PREFERENCES:-$STATE/android-prefs.json}
-    [ -f "$ANDROID_PREFERENCES" ] || printf '{"ServerAddress":"http://127.0.0.1:%s/","WifiIPAddr":"127.0.0.1","DevicePWD":"%s"}\n' \
-        "$SERVER_PORT" "$DEVICE_PASSWORD" > "$ANDROID_PREFERENCES"
+    [ -f "$ANDROID_PREFERENCES" ] || printf '{"ServerAddress":"http://127.0.0.1:%s/"}\n' "$SERVER_PORT" > "$ANDROID_PREFERENCES"
     BRAVEBEX_SERIAL_DEVICE=$SERIAL_DEVICE dotnet stubs/AndroidHost/bin/Release/net10.0/AndroidHost.dll
 }
 
