@@ -23,12 +23,12 @@ namespace Selrotra.Desktop.Tests
     /// </summary>
     public class DesktopTests
     {
-        static T Get<T>(object form, string name)
+        internal static T Get<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        static object Call(object form, string name, params object[] args)
+        internal static object Call(object form, string name, params object[] args)
         {
             return form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
         }
@@ -83,7 +83,7 @@ namespace Selrotra.Desktop.Tests
         }
 
         [Fact]
-        public void WindowPlaceThemeAndDarkModeSurviveARestart()
+        public void WindowPlaceThemeAndDarkModeSurviveARestartAndAboutShowsTheVersion()
         {
             using (MainForm form = new MainForm())
             {
@@ -103,7 +103,13 @@ namespace Selrotra.Desktop.Tests
                 Assert.Equal(new Size(900, 700), form.Size);
                 Assert.Equal(2, Get<MaterialComboBox>(form, "mCB_Theme").SelectedIndex);
                 Assert.Equal(MaterialSkinManager.Themes.DARK, MaterialSkinManager.Instance.Theme);
+                Assert.Equal(new ColorScheme(Primary.Green600, Primary.Green700, Primary.Green200, Accent.Red100, TextShade.WHITE).PrimaryColor,
+                    MaterialSkinManager.Instance.ColorScheme.PrimaryColor);
                 Get<MaterialCheckbox>(form, "mCB_DarkMode").Checked = false;
+                Assert.Equal(MaterialSkinManager.Themes.LIGHT, MaterialSkinManager.Instance.Theme);
+                // About: the program's version.
+                Assert.Equal("  " + typeof(MainForm).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion,
+                    Get<MaterialLabel>(form, "mLabel_VersionNr").Text);
                 Call(form, "MainForm_FormClosing", null, null);
             }
         }
