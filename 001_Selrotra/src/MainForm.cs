@@ -271,7 +271,7 @@ namespace Selrotra
             catch (Exception ex)
             {
                 Console.WriteLine("changeConnection" + ex.Message);
-                new MaterialSnackBar(ex.Message, 3000, Universal.Localizer.GetString("OK"), false);
+                new MaterialSnackBar(ex.Message, 3000, Universal.Localizer.GetString("OK"), false).Show(this);
                 Universal.Logger.Log("changeConnection", ex.Message);
             }
         }
