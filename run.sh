@@ -112,6 +112,7 @@ desktop() {
 
 mobile() {
     export ANDROID_PREFERENCES=${ANDROID_PREFERENCES:-$STATE/android-prefs.json}
+    export ANDROID_BLUETOOTH=${ANDROID_BLUETOOTH:-on}
     [ -f "$ANDROID_PREFERENCES" ] || printf '{"ServerAddress":"http://127.0.0.1:%s/"}\n' "$SERVER_PORT" > "$ANDROID_PREFERENCES"
     BRAVEBEX_SERIAL_DEVICE=$SERIAL_DEVICE dotnet stubs/AndroidHost/bin/Release/net10.0/AndroidHost.dll
 }

@@ -1,6 +1,7 @@
 // Stands in for the Android host (Mono.Android: Android.Hardware.Usb, Android.Net, Android.Net.Wifi, Android.Locations,
 // Android.Bluetooth): the system services the app asks for. The USB bus holds one "FT231X USB UART" while the serial
-// device file named by the setting BRAVEBEX_SERIAL_DEVICE exists; this host has no GPS and no Bluetooth adapter.
+// device file named by the setting BRAVEBEX_SERIAL_DEVICE exists; this host has no GPS, and a Bluetooth adapter
+// without a radio that is switched on or off by the setting ANDROID_BLUETOOTH ("on"; anything else is off).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -208,22 +209,18 @@ namespace Android.Bluetooth
         {
         }
 
-        /// <summary>This host has no Bluetooth adapter.</summary>
-        public BluetoothAdapter Adapter
-        {
-            get { return null; }
-        }
+        public BluetoothAdapter Adapter { get; } = new BluetoothAdapter();
     }
 
     public class BluetoothAdapter : Java.Lang.Object
     {
-        private BluetoothAdapter()
+        internal BluetoothAdapter()
         {
         }
 
         public bool IsEnabled
         {
-            get { return false; }
+            get { return Environment.GetEnvironmentVariable("ANDROID_BLUETOOTH") == "on"; }
         }
     }
 }

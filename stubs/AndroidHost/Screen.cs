@@ -94,11 +94,9 @@ namespace AndroidHost
                     lines.Add(Number(button, tap: _ => ((IButtonController)button).SendClicked()) + "<" + button.Text + ">" + (button.IsEnabled ? "" : " (disabled)"));
                     break;
                 case Entry entry:
-                    lines.Add(Number(entry, type: t => Type(entry, Entry.TextProperty, t)) + "[" + entry.Placeholder + ": "
+                    // A read-only field takes no typing.
+                    lines.Add(Number(entry, type: entry.IsReadOnly ? null : t => Type(entry, Entry.TextProperty, t)) + "[" + entry.Placeholder + ": "
                         + (entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text) + "]");
-                    break;
-                case Editor editor:
-                    lines.Add(Number(editor, type: t => Type(editor, Editor.TextProperty, t)) + "[" + editor.Placeholder + ": " + editor.Text + "]");
                     break;
                 case Picker picker:
                     lines.Add(Number(picker, pick: i =>
@@ -127,9 +125,6 @@ namespace AndroidHost
                     break;
                 case CheckBox box:
                     lines.Add(Number(box, tap: _ => Set(box, CheckBox.IsCheckedProperty, !box.IsChecked)) + (box.IsChecked ? "[x]" : "[ ]"));
-                    break;
-                case Switch toggle:
-                    lines.Add(Number(toggle, tap: _ => Set(toggle, Switch.IsToggledProperty, !toggle.IsToggled)) + (toggle.IsToggled ? "(on)" : "(off)"));
                     break;
                 case ProgressBar progress:
                     lines.Add("progress " + Math.Round(progress.Progress * 100) + "%");

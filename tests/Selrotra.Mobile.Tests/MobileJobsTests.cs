@@ -37,6 +37,8 @@ namespace Selrotra.Mobile.Tests
         public bool Accept = true;
         public string DeviceAddress;
         public MainActivity Activity;
+        /// <summary>The device the app connected to while it started.</summary>
+        public BRAVEBEX_Device StartDevice;
         public readonly byte[] Update = Encoding.ASCII.GetBytes("update package");
         private readonly List<Process> processes = new List<Process>();
 
@@ -62,6 +64,10 @@ namespace Selrotra.Mobile.Tests
             BravebexProperty.ServerAddress = "http://127.0.0.1:" + serverPort + "/";
             BravebexProperty.DeviceID = DeviceId;
             BravebexProperty.DevicePWD = "secret";
+            // The app starts on a phone with Bluetooth on and Wi-Fi chosen (USB messages leave that connection alone).
+            Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH", "on");
+            BravebexProperty.ConnectionMode = ConnectionMode.WIFI;
+            BravebexProperty.WifiIPAddr = DeviceAddress;
 
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, a) =>
             {
@@ -91,6 +97,7 @@ namespace Selrotra.Mobile.Tests
             thread.Start();
             started.Task.Wait();
             WaitFor(() => Application.Current?.MainPage is AppShell);
+            StartDevice = App.bravebexDevice;
             Current<MainPage>();
         }
 
@@ -110,11 +117,11 @@ namespace Selrotra.Mobile.Tests
             get { return Path.Combine(Dir, "front.png"); }
         }
 
-        /// <summary>Connects the app to the device stand-in over Wi-Fi, as the settings would.</summary>
-        public void ConnectWifi()
+        /// <summary>Connects the app over Wi-Fi to the device stand-in (or to another address), as the settings would.</summary>
+        public void ConnectWifi(string address = null)
         {
             BravebexProperty.ConnectionMode = ConnectionMode.WIFI;
-            BravebexProperty.WifiIPAddr = DeviceAddress;
+            BravebexProperty.WifiIPAddr = address ?? DeviceAddress;
             OnMain(() => { App.connectionManager.Disconnect(); App.connectionManager.Connect(); });
         }
 
@@ -249,6 +256,12 @@ namespace Selrotra.Mobile.Tests
             string[] routes = app.OnMain(() => Shell.Current.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route).ToArray());
 
             Assert.Equal(new[] { "Home", "Register", "Evaluate", "Settings", "About" }, routes);
+        }
+
+        [Fact]
+        public void StartConnectsTheChosenDeviceWhenBluetoothIsOn()
+        {
+            Assert.IsType<Wifi>(app.StartDevice);
         }
 
         [Fact]
@@ -412,12 +425,13 @@ namespace Selrotra.Mobile.Tests
         }
 
         [Fact]
-        public void BluetoothScanAsksToTurnBluetoothOnWithoutAdapter()
+        public void BluetoothScanAsksToTurnBluetoothOnWhenItIsOff()
         {
             app.GoTo<SettingMainPage>("//Settings");
             var page = new SettingsBTPage { IsPlatformEnabled = true };
             app.OnMain(() => Shell.Current.Navigation.PushAsync(page));
             app.Accept = false;
+            Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH", "off");
             try
             {
                 app.OnMain(() => page.FindByName<Button>("mbScanBT").SendClicked());
@@ -427,6 +441,7 @@ namespace Selrotra.Mobile.Tests
             finally
             {
                 app.Accept = true;
+                Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH", "on");
                 app.OnMain(() => Shell.Current.Navigation.PopAsync());
             }
         }
@@ -458,11 +473,15 @@ namespace Selrotra.Mobile.Tests
         }
 
         [Fact]
-        public void TestConnectionTakesTheDeviceIdAndShowsTheFrontImage()
+        public void TestConnectionReachesTheTypedWifiAddressTakesTheDeviceIdAndShowsTheFrontImage()
         {
-            app.ConnectWifi();
+            app.ConnectWifi("127.0.0.1:1");
             BravebexProperty.DeviceID = "";
             var settings = app.GoTo<SettingMainPage>("//Settings");
+            var page = new SettingsWifiPage { IsPlatformEnabled = true };
+            app.OnMain(() => Shell.Current.Navigation.PushAsync(page));
+            app.OnMain(() => page.FindByName<MaterialTextField>("mTWifiIpAddr").Text = app.DeviceAddress);
+            app.OnMain(() => Shell.Current.Navigation.PopAsync());
 
             app.OnMain(() => settings.FindByName<Button>("mB_TestConnection").SendClicked());
 

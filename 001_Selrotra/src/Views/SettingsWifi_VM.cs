@@ -7,12 +7,16 @@ namespace Selrotra.Views
     {
         /// <summary>
         /// Not cached here; every get and set goes straight to BravebexProperty.WifiIPAddr, shared
-        /// app-wide.
+        /// app-wide. A connected Wi-Fi device takes a new address in place, as on the desktop.
         /// </summary>
         public string ipAddress
         {
             get { return BravebexProperty.WifiIPAddr; }
-            set { BravebexProperty.WifiIPAddr = value; }
+            set
+            {
+                BravebexProperty.WifiIPAddr = value;
+                if (App.bravebexDevice is Universal.Wifi) App.bravebexDevice.setConnectionName(value);
+            }
         }
 
         /// <summary>
