@@ -1,6 +1,6 @@
 // Stands in for the scanning device (BRAVEBEX): its command handler, one for the serial line and the HTTP
 // server alike. It holds the device's state (id, firmware version, Wi-Fi network) and answers the project's
-// line protocol (see DESIGN.md): STATUS, FRONT, BACK, UV, WIFI, WPS, FW.
+// line protocol (see README.md): STATUS, FRONT, BACK, UV, WIFI, WPS, FW.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,5 @@
 // Stands in for the scanning device (BRAVEBEX), which these machines lack: one plain program that plays the
-// device's side of the project's protocol (DESIGN.md) over HTTP (Wi-Fi), over a pseudo-terminal (the serial
+// device's side of the project's protocol (README.md) over HTTP (Wi-Fi), over a pseudo-terminal (the serial
 // line) and announces itself by mDNS.
 //
 // Command line (--front, --back and --uv are required; the images are served as the files' bytes):

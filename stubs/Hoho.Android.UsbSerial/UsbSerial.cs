@@ -16,18 +16,12 @@ namespace Hoho.Android.UsbSerial.Driver
 {
     public enum Parity
     {
-        None = 0,
-        Odd = 1,
-        Even = 2,
-        Mark = 3,
-        Space = 4
+        None = 0
     }
 
     public enum StopBits
     {
-        One = 1,
-        OnePointFive = 3,
-        Two = 2
+        One = 1
     }
 
     /// <summary>Which driver handles which USB vendor and product id.</summary>

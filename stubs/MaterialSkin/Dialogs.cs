@@ -67,23 +67,10 @@ namespace MaterialSkin.Controls
 
     public class MaterialDialog : Form
     {
-        public MaterialDialog(Form ParentForm, string Title, string Text, string ValidationButtonText = "OK", bool ShowCancelButton = false,
-            string CancelButtonText = "CANCEL", bool UseAccentColor = false)
+        public MaterialDialog(Form ParentForm, string Title, string Text, string ValidationButtonText = "OK")
         {
             Owner = ParentForm;
-            Label body = DialogLayout.BodyLabel(Text);
-            MaterialButton ok = DialogLayout.Button(ValidationButtonText, DialogResult.OK, UseAccentColor, true);
-            AcceptButton = ok;
-            if (ShowCancelButton)
-            {
-                MaterialButton cancel = DialogLayout.Button(CancelButtonText, DialogResult.Cancel, UseAccentColor, false);
-                CancelButton = cancel;
-                DialogLayout.Build(this, Title, body, FlexibleMaterialForm.ButtonsPosition.Right, ok, cancel);
-            }
-            else
-            {
-                DialogLayout.Build(this, Title, body, FlexibleMaterialForm.ButtonsPosition.Right, ok);
-            }
+            DialogLayout.Build(this, Title, DialogLayout.BodyLabel(Text), ValidationButtonText);
         }
     }
 
@@ -91,28 +78,15 @@ namespace MaterialSkin.Controls
     {
         public enum ButtonsPosition
         {
-            Left,
-            Right,
-            Fill,
-            Center
+            Right
         }
 
-        internal FlexibleMaterialForm(string text, string caption, bool useRichTextBox, ButtonsPosition position)
+        internal FlexibleMaterialForm(string text, string caption)
         {
-            Control body;
-            if (useRichTextBox)
-            {
-                Size size = DialogLayout.TextSize(text);
-                body = new RichTextBox { Text = text, ReadOnly = true, BorderStyle = BorderStyle.None, Size = new Size(size.Width, size.Height + 8),
-                    ScrollBars = RichTextBoxScrollBars.None, Font = MaterialSkinManager.Instance.GetFont(MaterialSkinManager.fontType.Body1) };
-            }
-            else
-            {
-                body = DialogLayout.BodyLabel(text);
-            }
-            MaterialButton ok = DialogLayout.Button("OK", DialogResult.OK, false, true);
-            AcceptButton = ok;
-            DialogLayout.Build(this, caption, body, position, ok);
+            Size size = DialogLayout.TextSize(text);
+            Control body = new RichTextBox { Text = text, ReadOnly = true, BorderStyle = BorderStyle.None, Size = new Size(size.Width, size.Height + 8),
+                ScrollBars = RichTextBoxScrollBars.None, Font = MaterialSkinManager.Instance.GetFont(MaterialSkinManager.fontType.Body1) };
+            DialogLayout.Build(this, caption, body, "OK");
         }
     }
 
@@ -121,7 +95,7 @@ namespace MaterialSkin.Controls
         public static DialogResult Show(IWin32Window owner, string text, bool UseRichTextBox = true,
             FlexibleMaterialForm.ButtonsPosition buttonsPosition = FlexibleMaterialForm.ButtonsPosition.Right)
         {
-            using (FlexibleMaterialForm form = new FlexibleMaterialForm(text, "", UseRichTextBox, buttonsPosition))
+            using (FlexibleMaterialForm form = new FlexibleMaterialForm(text, ""))
                 return form.ShowDialog(owner);
         }
     }
@@ -143,16 +117,11 @@ namespace MaterialSkin.Controls
             return new Label { Text = text, AutoSize = false, Size = TextSize(text), Font = MaterialSkinManager.Instance.GetFont(MaterialSkinManager.fontType.Body1) };
         }
 
-        internal static MaterialButton Button(string text, DialogResult result, bool useAccent, bool highEmphasis)
+        // Title on top, the body below, the OK button at the right of the bottom row; coloured by the skin.
+        internal static void Build(Form form, string title, Control body, string buttonText)
         {
-            MaterialButton button = new MaterialButton { Text = text, DialogResult = result, UseAccentColor = useAccent, HighEmphasis = highEmphasis };
-            button.Type = highEmphasis ? MaterialButton.MaterialButtonType.Contained : MaterialButton.MaterialButtonType.Text;
-            return button;
-        }
-
-        // Title on top, the body below, the buttons in the bottom row placed as asked; coloured by the skin.
-        internal static void Build(Form form, string title, Control body, FlexibleMaterialForm.ButtonsPosition position, params MaterialButton[] buttons)
-        {
+            MaterialButton ok = new MaterialButton { Text = buttonText, DialogResult = DialogResult.OK, HighEmphasis = true, Type = MaterialButton.MaterialButtonType.Contained };
+            form.AcceptButton = ok;
             MaterialSkinManager skin = MaterialSkinManager.Instance;
             form.Text = title;
             form.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -171,30 +140,10 @@ namespace MaterialSkin.Controls
             form.Controls.Add(body);
             y = body.Bottom + Margin;
             int width = body.Width + 2 * Margin;
-            int buttonsWidth = 0;
-            foreach (MaterialButton button in buttons)
-                buttonsWidth += button.Width + 8;
-            int x;
-            switch (position)
-            {
-                case FlexibleMaterialForm.ButtonsPosition.Left: x = Margin; break;
-                case FlexibleMaterialForm.ButtonsPosition.Center: x = (width - buttonsWidth) / 2; break;
-                case FlexibleMaterialForm.ButtonsPosition.Fill: x = Margin; break;
-                default: x = width - Margin - buttonsWidth + 8; break;
-            }
-            foreach (MaterialButton button in buttons)
-            {
-                if (position == FlexibleMaterialForm.ButtonsPosition.Fill)
-                {
-                    button.AutoSize = false;
-                    button.Width = (width - 2 * Margin) / buttons.Length - 8;
-                }
-                button.Location = new Point(x, y);
-                form.Controls.Add(button);
-                x += button.Width + 8;
-            }
-            form.ClientSize = new Size(width, y + buttons[0].Height + 16);
-            form.ActiveControl = buttons[0];
+            ok.Location = new Point(width - Margin - ok.Width, y);
+            form.Controls.Add(ok);
+            form.ClientSize = new Size(width, y + ok.Height + 16);
+            form.ActiveControl = ok;
             body.TabStop = false;
             form.Paint += (s, e) =>
             {

@@ -9,26 +9,14 @@ namespace MaterialSkin.Controls
 {
     public class MaterialForm : Form
     {
-        public enum FormStyles
-        {
-            StatusAndActionBar_None,
-            ActionBar_None,
-            ActionBar_40,
-            ActionBar_48,
-            ActionBar_56,
-            ActionBar_64
-        }
-
         private const int StatusBarHeight = 24;
         private readonly DrawerStrip drawer;
-        private FormStyles formStyle;
         private MaterialTabControl drawerTabControl;
 
         public MaterialForm()
         {
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
             Padding = new Padding(3, 64, 3, 3);
-            formStyle = FormStyles.ActionBar_40;
             drawer = new DrawerStrip(this) { Dock = DockStyle.Left, Width = 200, Visible = false };
             Controls.Add(drawer);
             base.FormBorderStyle = FormBorderStyle.None;
@@ -76,20 +64,6 @@ namespace MaterialSkin.Controls
             dragging = false;
         }
 
-        public FormStyles FormStyle
-        {
-            get { return formStyle; }
-            set
-            {
-                formStyle = value;
-                int[] heights = { 0, StatusBarHeight, StatusBarHeight + 40, StatusBarHeight + 48, StatusBarHeight + 56, StatusBarHeight + 64 };
-                Padding = new Padding(Padding.Left, heights[(int)value], Padding.Right, Padding.Bottom);
-                Invalidate();
-            }
-        }
-
-        public bool Sizable { get; set; } = true;
-
         public MaterialTabControl DrawerTabControl
         {
             get { return drawerTabControl; }
@@ -116,19 +90,6 @@ namespace MaterialSkin.Controls
         }
 
         public bool DrawerShowIconsWhenHidden { get; set; }
-        public bool DrawerIsOpen { get; set; }
-        public bool DrawerAutoShow { get; set; }
-        public bool DrawerAutoHide { get; set; }
-        public bool DrawerUseColors { get; set; }
-        public bool DrawerHighlightWithAccent { get; set; } = true;
-        public bool DrawerBackgroundWithAccent { get; set; }
-        public int DrawerIndicatorWidth { get; set; }
-
-        public int DrawerWidth
-        {
-            get { return drawer.Width; }
-            set { drawer.Width = value; }
-        }
 
         private void DrawerTabControlChanged(object sender, EventArgs e)
         {
@@ -201,10 +162,9 @@ namespace MaterialSkin.Controls
             protected override void OnPaint(PaintEventArgs e)
             {
                 MaterialSkinManager skin = MaterialSkinManager.Instance;
-                Color back = form.DrawerUseColors ? (form.DrawerBackgroundWithAccent ? skin.ColorScheme.AccentColor : skin.ColorScheme.PrimaryColor) : skin.CardColor;
-                Color highlight = form.DrawerHighlightWithAccent ? skin.ColorScheme.AccentColor : skin.ColorScheme.PrimaryColor;
-                Color text = form.DrawerUseColors ? skin.ColorScheme.TextColor : skin.TextHighEmphasisColor;
-                e.Graphics.Clear(back);
+                Color highlight = skin.ColorScheme.AccentColor;
+                Color text = skin.TextHighEmphasisColor;
+                e.Graphics.Clear(skin.CardColor);
                 using (Pen border = new Pen(skin.DividerColor))
                     e.Graphics.DrawLine(border, Width - 1, 0, Width - 1, Height);
                 TabControl tabs = form.DrawerTabControl;
@@ -221,12 +181,7 @@ namespace MaterialSkin.Controls
                         using (Brush b = new SolidBrush(selected ? Color.FromArgb(60, highlight) : Color.FromArgb(30, text)))
                             e.Graphics.FillRectangle(b, item);
                     }
-                    if (selected && form.DrawerIndicatorWidth > 0)
-                    {
-                        using (Brush b = new SolidBrush(highlight))
-                            e.Graphics.FillRectangle(b, 0, item.Y, form.DrawerIndicatorWidth, item.Height);
-                    }
-                    Color itemText = selected && !form.DrawerUseColors ? highlight : text;
+                    Color itemText = selected ? highlight : text;
                     Image icon = SkinDraw.PageIcon(tabs, page);
                     int textX = 16;
                     if (icon != null)
@@ -328,16 +283,11 @@ namespace MaterialSkin.Controls
     {
         public enum CustomCharacterCasing
         {
-            Normal,
-            Lower,
-            Upper,
-            Proper
+            Upper
         }
 
         public enum TabLabelStyle
         {
-            Text,
-            Icon,
             IconAndText
         }
 
@@ -354,7 +304,7 @@ namespace MaterialSkin.Controls
         public MouseState MouseState { get; set; }
         public CustomCharacterCasing CharacterCasing { get; set; } = CustomCharacterCasing.Upper;
         public int TabIndicatorHeight { get; set; } = 2;
-        public TabLabelStyle TabLabel { get; set; } = TabLabelStyle.Text;
+        public TabLabelStyle TabLabel { get; set; }
 
         public MaterialTabControl BaseTabControl
         {
@@ -391,17 +341,6 @@ namespace MaterialSkin.Controls
             return containerBack;
         }
 
-        private string Caption(string text)
-        {
-            switch (CharacterCasing)
-            {
-                case CustomCharacterCasing.Upper: return text.ToUpper();
-                case CustomCharacterCasing.Lower: return text.ToLower();
-                case CustomCharacterCasing.Proper: return System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(text.ToLower());
-                default: return text;
-            }
-        }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             MaterialSkinManager skin = MaterialSkinManager.Instance;
@@ -417,8 +356,8 @@ namespace MaterialSkin.Controls
                 Rectangle tab = new Rectangle(i * tabWidth, 0, tabWidth, Height - TabIndicatorHeight);
                 bool selected = i == baseTabControl.SelectedIndex;
                 Color text = selected ? skin.ColorScheme.TextColor : Color.FromArgb(170, skin.ColorScheme.TextColor);
-                Image icon = TabLabel == TabLabelStyle.Text ? null : SkinDraw.PageIcon(baseTabControl, page);
-                string caption = TabLabel == TabLabelStyle.Icon && icon != null ? "" : Caption(page.Text);
+                Image icon = SkinDraw.PageIcon(baseTabControl, page);
+                string caption = page.Text.ToUpper();
                 Size textSize = TextRenderer.MeasureText(caption, font);
                 int contentWidth = (icon != null ? 24 : 0) + (icon != null && caption != "" ? 8 : 0) + (caption != "" ? textSize.Width : 0);
                 int x = tab.X + Math.Max(4, (tab.Width - contentWidth) / 2);

@@ -1,5 +1,5 @@
 // Stands in for the MaterialSkin library (not served): MaterialTextBox2, a filled text field around a TextBox
-// with hint, prefix/suffix text, icons and an error state shown in red under the field.
+// with hint, suffix text, icons and an error state shown in red under the field.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -11,7 +11,6 @@ namespace MaterialSkin.Controls
         public enum PrefixSuffixTypes
         {
             None,
-            Prefix,
             Suffix
         }
 
@@ -22,7 +21,6 @@ namespace MaterialSkin.Controls
         private string hint = "";
         private string errorMessage = "";
         private bool errorState;
-        private bool useTallSize = true;
         private bool showAssistiveText;
         private Image leadingIcon;
         private Image trailingIcon;
@@ -78,12 +76,6 @@ namespace MaterialSkin.Controls
         {
             get { return errorMessage; }
             set { errorMessage = value ?? ""; Invalidate(); }
-        }
-
-        public bool UseTallSize
-        {
-            get { return useTallSize; }
-            set { useTallSize = value; Height = FieldHeight; }
         }
 
         public bool ShowAssistiveText
@@ -154,7 +146,7 @@ namespace MaterialSkin.Controls
             return manager.FieldColor;
         }
 
-        private int FieldHeight => useTallSize ? 48 : 36;
+        private const int FieldHeight = 48;
 
         private int AffixWidth => prefixSuffix != PrefixSuffixTypes.None && prefixSuffixText != ""
             ? TextRenderer.MeasureText(prefixSuffixText, box.Font).Width + 4 : 0;
@@ -177,19 +169,14 @@ namespace MaterialSkin.Controls
             LayoutBox();
         }
 
-        // The TextBox sits in the field, below the hint when the field is tall, between icons and prefix/suffix.
+        // The TextBox sits in the field, below the hint, between the icons, and before the suffix.
         private void LayoutBox()
         {
             int field = Math.Min(FieldHeight, Height);
             int left = 12 + (leadingIcon != null ? 36 : 0);
-            int right = 12 + (trailingIcon != null ? 36 : 0);
-            int affix = AffixWidth;
-            if (prefixSuffix == PrefixSuffixTypes.Prefix)
-                left += affix;
-            else if (prefixSuffix == PrefixSuffixTypes.Suffix)
-                right += affix;
+            int right = 12 + (trailingIcon != null ? 36 : 0) + AffixWidth;
             int boxHeight = box.PreferredHeight;
-            int top = useTallSize && hint != "" ? Math.Max(0, field - boxHeight - 6) : Math.Max(0, (field - boxHeight) / 2);
+            int top = hint != "" ? Math.Max(0, field - boxHeight - 6) : Math.Max(0, (field - boxHeight) / 2);
             box.SetBounds(left, top, Math.Max(10, Width - left - right), boxHeight);
             Invalidate();
         }
@@ -220,17 +207,12 @@ namespace MaterialSkin.Controls
             if (hint != "")
             {
                 Color hintColor = errorState ? skin.ErrorColor : focused ? key : skin.TextMediumEmphasisColor;
-                if (useTallSize)
-                    TextRenderer.DrawText(g, hint, skin.GetFont(MaterialSkinManager.fontType.Caption), new Rectangle(left, 4, Width - left - 12, 16), hintColor, TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
-                else if (box.Text == "" && !focused)
-                    TextRenderer.DrawText(g, hint, box.Font, box.Bounds, skin.TextDisabledOrHintColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+                TextRenderer.DrawText(g, hint, skin.GetFont(MaterialSkinManager.fontType.Caption), new Rectangle(left, 4, Width - left - 12, 16), hintColor, TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
             }
 
             if (AffixWidth > 0)
             {
-                Rectangle affix = prefixSuffix == PrefixSuffixTypes.Prefix
-                    ? new Rectangle(box.Left - AffixWidth, box.Top, AffixWidth, box.Height)
-                    : new Rectangle(box.Right + 2, box.Top, AffixWidth, box.Height);
+                Rectangle affix = new Rectangle(box.Right + 2, box.Top, AffixWidth, box.Height);
                 TextRenderer.DrawText(g, prefixSuffixText, box.Font, affix, skin.TextMediumEmphasisColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
             }
 

@@ -1,9 +1,8 @@
 // Stands in for Plugin.DownloadManager (not served): CrossDownloadManager.Current downloads a file over
-// HTTP to the path PathNameForDownloadedFile chooses. A started file is in Queue until it has finished;
-// CollectionChanged reports its adding and, once its Status is COMPLETED or FAILED, its removal (on the
+// HTTP to the path PathNameForDownloadedFile chooses. CollectionChanged reports a started file's adding
+// and, once its Status is COMPLETED or FAILED, its removal (on the
 // thread that started it when that thread has a synchronization context, as Android reports on its main thread).
 using System;
-using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Net.Http;
@@ -18,9 +17,7 @@ namespace Plugin.DownloadManager.Abstractions
         INITIALIZED,
         PENDING,
         RUNNING,
-        PAUSED,
         COMPLETED,
-        CANCELED,
         FAILED
     }
 
@@ -28,14 +25,11 @@ namespace Plugin.DownloadManager.Abstractions
     {
         string Url { get; }
         DownloadFileStatus Status { get; }
-        float TotalBytesExpected { get; }
-        float TotalBytesWritten { get; }
         string DestinationPathName { get; }
     }
 
     public interface IDownloadManager
     {
-        IEnumerable<IDownloadFile> Queue { get; }
         event NotifyCollectionChangedEventHandler CollectionChanged;
         Func<IDownloadFile, string> PathNameForDownloadedFile { get; set; }
         IDownloadFile CreateDownloadFile(string url);
@@ -54,24 +48,12 @@ namespace Plugin.DownloadManager
     {
         public string Url { get; set; }
         public DownloadFileStatus Status { get; set; }
-        public float TotalBytesExpected { get; set; }
-        public float TotalBytesWritten { get; set; }
         public string DestinationPathName { get; set; }
     }
 
     internal class DownloadManagerImplementation : IDownloadManager
     {
         private static readonly HttpClient client = new HttpClient();
-        private readonly List<IDownloadFile> queue = new List<IDownloadFile>();
-
-        public IEnumerable<IDownloadFile> Queue
-        {
-            get
-            {
-                lock (queue) return queue.ToArray();
-            }
-        }
-
         public event NotifyCollectionChangedEventHandler CollectionChanged;
 
         /// <summary>Without a choice the file goes to the temporary folder under the URL's file name.</summary>
@@ -89,14 +71,12 @@ namespace Plugin.DownloadManager
             var download = (DownloadFile)file;
             download.Status = DownloadFileStatus.PENDING;
             download.DestinationPathName = PathNameForDownloadedFile(file);
-            lock (queue) queue.Add(file);
             CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, file));
 
             SynchronizationContext context = SynchronizationContext.Current;
             Task.Run(async () =>
             {
                 await Download(download);
-                lock (queue) queue.Remove(file);
                 var removed = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, file);
                 if (context != null) context.Post(_ => CollectionChanged?.Invoke(this, removed), null);
                 else CollectionChanged?.Invoke(this, removed);
@@ -111,20 +91,11 @@ namespace Plugin.DownloadManager
                 using (HttpResponseMessage response = await client.GetAsync(file.Url, HttpCompletionOption.ResponseHeadersRead))
                 {
                     response.EnsureSuccessStatusCode();
-                    file.TotalBytesExpected = response.Content.Headers.ContentLength ?? 0;
                     string folder = Path.GetDirectoryName(file.DestinationPathName);
                     if (!string.IsNullOrEmpty(folder)) Directory.CreateDirectory(folder);
                     using (Stream input = await response.Content.ReadAsStreamAsync())
                     using (FileStream output = File.Create(file.DestinationPathName))
-                    {
-                        var buffer = new byte[81920];
-                        int read;
-                        while ((read = await input.ReadAsync(buffer, 0, buffer.Length)) > 0)
-                        {
-                            await output.WriteAsync(buffer, 0, read);
-                            file.TotalBytesWritten += read;
-                        }
-                    }
+                        await input.CopyToAsync(output);
                 }
                 file.Status = DownloadFileStatus.COMPLETED;
             }

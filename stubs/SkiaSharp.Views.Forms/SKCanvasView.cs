@@ -1,6 +1,5 @@
 // Stands in for SkiaSharp.Views.Forms' SKCanvasView (not served for net10.0): a view whose PaintSurface
-// handlers draw into a real SKSurface of the view's size; the last painted picture is kept in Snapshot so
-// a host without screens can show or save it.
+// handlers draw into a real SKSurface of the view's size.
 using System;
 using Xamarin.Forms;
 
@@ -26,24 +25,13 @@ namespace SkiaSharp.Views.Forms
 
         public event EventHandler<SKPaintSurfaceEventArgs> PaintSurface;
 
-        public SKSize CanvasSize { get; private set; }
-
-        /// <summary>The result of the last paint; replaced on every paint.</summary>
-        public SKImage Snapshot { get; private set; }
-
         public void InvalidateSurface()
         {
             int width = Size(Width, WidthRequest);
             int height = Size(Height, HeightRequest);
             var info = new SKImageInfo(width, height, SKImageInfo.PlatformColorType, SKAlphaType.Premul);
             using (SKSurface surface = SKSurface.Create(info))
-            {
-                CanvasSize = new SKSize(width, height);
                 OnPaintSurface(new SKPaintSurfaceEventArgs(surface, info));
-                SKImage old = Snapshot;
-                Snapshot = surface.Snapshot();
-                old?.Dispose();
-            }
         }
 
         protected virtual void OnPaintSurface(SKPaintSurfaceEventArgs e)

@@ -1,6 +1,6 @@
 // Stands in for SvgImageSource (Xamarin.Forms.Svg, not served): the image source the XAML names and its
 // RegisterAssembly. Source names an embedded .svg resource of a registered assembly (the name's end is
-// enough); it is drawn Width wide (Height high, or in its own proportions) in Color and handed out as PNG.
+// enough); it is drawn Width wide (in its own proportions) in Color and handed out as PNG.
 // A resource that does not exist gives an empty (transparent) image.
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,6 @@ namespace Xamarin.Forms.Svg
     {
         public static readonly BindableProperty SourceProperty = BindableProperty.Create(nameof(Source), typeof(string), typeof(SvgImageSource), null, propertyChanged: Changed);
         public static readonly BindableProperty WidthProperty = BindableProperty.Create(nameof(Width), typeof(double), typeof(SvgImageSource), 0.0, propertyChanged: Changed);
-        public static readonly BindableProperty HeightProperty = BindableProperty.Create(nameof(Height), typeof(double), typeof(SvgImageSource), 0.0, propertyChanged: Changed);
         public static readonly BindableProperty ColorProperty = BindableProperty.Create(nameof(Color), typeof(Color), typeof(SvgImageSource), Color.Default, propertyChanged: Changed);
 
         private static readonly List<Assembly> assemblies = new List<Assembly>();
@@ -30,7 +29,6 @@ namespace Xamarin.Forms.Svg
 
         public string Source { get => (string)GetValue(SourceProperty); set => SetValue(SourceProperty, value); }
         public double Width { get => (double)GetValue(WidthProperty); set => SetValue(WidthProperty, value); }
-        public double Height { get => (double)GetValue(HeightProperty); set => SetValue(HeightProperty, value); }
         public Color Color { get => (Color)GetValue(ColorProperty); set => SetValue(ColorProperty, value); }
 
         /// <summary>Adds the assembly whose embedded resources hold the SVG files (the caller's when none is given).</summary>
@@ -68,7 +66,7 @@ namespace Xamarin.Forms.Svg
                 SKPicture picture = svg.Picture;
                 SKRect bounds = picture?.CullRect ?? SKRect.Empty;
                 double width = Width > 0 ? Width : bounds.Width > 0 ? bounds.Width : 1;
-                double height = Height > 0 ? Height : bounds.Width > 0 ? width * bounds.Height / bounds.Width : width;
+                double height = bounds.Width > 0 ? width * bounds.Height / bounds.Width : width;
 
                 var info = new SKImageInfo(Math.Max(1, (int)Math.Round(width)), Math.Max(1, (int)Math.Round(height)));
                 using (SKSurface surface = SKSurface.Create(info))

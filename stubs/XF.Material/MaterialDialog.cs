@@ -10,19 +10,7 @@ using XF.Material.Forms.UI.Dialogs.Configurations;
 
 namespace XF.Material.Forms.UI.Dialogs.Configurations
 {
-    public class MaterialAlertDialogConfiguration
-    {
-    }
-
-    public class MaterialConfirmationDialogConfiguration
-    {
-    }
-
     public class MaterialLoadingDialogConfiguration
-    {
-    }
-
-    public class MaterialSnackbarConfiguration
     {
     }
 }
@@ -32,7 +20,6 @@ namespace XF.Material.Forms.UI.Dialogs
     /// <summary>A dialog that stays open until it is disposed.</summary>
     public interface IMaterialModalPage : IDisposable
     {
-        string MessageText { get; set; }
     }
 
     public class MaterialDialog
@@ -48,28 +35,27 @@ namespace XF.Material.Forms.UI.Dialogs
             return page.Navigation.ModalStack.LastOrDefault() ?? page;
         }
 
-        public Task AlertAsync(string message, string title = null, string acknowledgementText = "Ok", MaterialAlertDialogConfiguration configuration = null)
+        public Task AlertAsync(string message, string title = null, string acknowledgementText = "Ok")
         {
             return CurrentPage().DisplayAlert(title, message, acknowledgementText);
         }
 
         /// <summary>True when confirmed, false when dismissed.</summary>
-        public async Task<bool?> ConfirmAsync(string message, string title = null, string confirmingText = "Ok", string dismissiveText = "Cancel",
-            MaterialAlertDialogConfiguration configuration = null)
+        public async Task<bool?> ConfirmAsync(string message, string title = null, string confirmingText = "Ok", string dismissiveText = "Cancel")
         {
             return await CurrentPage().DisplayAlert(title, message, confirmingText, dismissiveText);
         }
 
         /// <summary>The index of the picked choice, or -1 when the dialog was dismissed.</summary>
         public async Task<int> SelectChoiceAsync(string title, IList<string> choices, int selectedIndex, string confirmingText = "Ok",
-            string dismissiveText = "Cancel", MaterialConfirmationDialogConfiguration configuration = null)
+            string dismissiveText = "Cancel")
         {
             string picked = await CurrentPage().DisplayActionSheet(title, dismissiveText, null, choices.ToArray());
             return picked == null || picked == dismissiveText ? -1 : choices.IndexOf(picked);
         }
 
         /// <summary>Shows the message; false: the action button was not pressed.</summary>
-        public Task<bool> SnackbarAsync(string message, string actionButtonText, int msDuration = 5000, MaterialSnackbarConfiguration configuration = null)
+        public Task<bool> SnackbarAsync(string message, string actionButtonText, int msDuration = 5000)
         {
             Console.WriteLine("[snackbar] " + message + " [" + actionButtonText + "]");
             return Task.FromResult(false);
@@ -77,23 +63,12 @@ namespace XF.Material.Forms.UI.Dialogs
 
         public Task<IMaterialModalPage> LoadingDialogAsync(string message, MaterialLoadingDialogConfiguration configuration = null)
         {
-            return Task.FromResult<IMaterialModalPage>(new LoadingDialog { MessageText = message });
+            Console.WriteLine("[loading] " + message);
+            return Task.FromResult<IMaterialModalPage>(new LoadingDialog());
         }
 
         private class LoadingDialog : IMaterialModalPage
         {
-            private string messageText;
-
-            public string MessageText
-            {
-                get => messageText;
-                set
-                {
-                    messageText = value;
-                    Console.WriteLine("[loading] " + value);
-                }
-            }
-
             public void Dispose()
             {
                 Console.WriteLine("[loading] done");

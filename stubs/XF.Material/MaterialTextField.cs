@@ -1,4 +1,4 @@
-// Stands in for XF.Material's MaterialTextField (XF.Material.Forms.UI): an Entry with a helper/error line
+// Stands in for XF.Material's MaterialTextField (XF.Material.Forms.UI): an Entry with an error line
 // below it. Text is two-way bindable and kept equal to the Entry's text both ways; the Entry's focus and
 // completion become the field's own Focused, Unfocused and Completed.
 using System;
@@ -9,15 +9,8 @@ namespace XF.Material.Forms.UI
     public enum MaterialTextFieldInputType
     {
         Default,
-        Chat,
         Email,
         Numeric,
-        NumericPassword,
-        Password,
-        Plain,
-        Telephone,
-        Text,
-        Url,
         /// <summary>The field is not typed into; its text is set by the app.</summary>
         CommandChoice
     }
@@ -28,16 +21,12 @@ namespace XF.Material.Forms.UI
             propertyChanged: (b, o, n) => ((MaterialTextField)b).OnTextChanged((string)o, (string)n));
         public static readonly BindableProperty PlaceholderProperty = BindableProperty.Create(nameof(Placeholder), typeof(string), typeof(MaterialTextField), null,
             propertyChanged: (b, o, n) => ((MaterialTextField)b).entry.Placeholder = (string)n);
-        public static readonly BindableProperty HelperTextProperty = BindableProperty.Create(nameof(HelperText), typeof(string), typeof(MaterialTextField), null,
-            propertyChanged: (b, o, n) => ((MaterialTextField)b).ShowMessage());
         public static readonly BindableProperty ErrorTextProperty = BindableProperty.Create(nameof(ErrorText), typeof(string), typeof(MaterialTextField), null,
             propertyChanged: (b, o, n) => ((MaterialTextField)b).ShowMessage());
         public static readonly BindableProperty HasErrorProperty = BindableProperty.Create(nameof(HasError), typeof(bool), typeof(MaterialTextField), false,
             propertyChanged: (b, o, n) => ((MaterialTextField)b).ShowMessage());
         public static readonly BindableProperty InputTypeProperty = BindableProperty.Create(nameof(InputType), typeof(MaterialTextFieldInputType), typeof(MaterialTextField),
             MaterialTextFieldInputType.Default, propertyChanged: (b, o, n) => ((MaterialTextField)b).ApplyInputType());
-        public static readonly BindableProperty MaxLengthProperty = BindableProperty.Create(nameof(MaxLength), typeof(int), typeof(MaterialTextField), int.MaxValue,
-            propertyChanged: (b, o, n) => ((MaterialTextField)b).entry.MaxLength = (int)n);
 
         private readonly Entry entry = new Entry();
         private readonly Label message = new Label { FontSize = 12, IsVisible = false };
@@ -57,11 +46,9 @@ namespace XF.Material.Forms.UI
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string Placeholder { get => (string)GetValue(PlaceholderProperty); set => SetValue(PlaceholderProperty, value); }
-        public string HelperText { get => (string)GetValue(HelperTextProperty); set => SetValue(HelperTextProperty, value); }
         public string ErrorText { get => (string)GetValue(ErrorTextProperty); set => SetValue(ErrorTextProperty, value); }
         public bool HasError { get => (bool)GetValue(HasErrorProperty); set => SetValue(HasErrorProperty, value); }
         public MaterialTextFieldInputType InputType { get => (MaterialTextFieldInputType)GetValue(InputTypeProperty); set => SetValue(InputTypeProperty, value); }
-        public int MaxLength { get => (int)GetValue(MaxLengthProperty); set => SetValue(MaxLengthProperty, value); }
 
         private void OnTextChanged(string oldText, string newText)
         {
@@ -75,10 +62,10 @@ namespace XF.Material.Forms.UI
             if (propertyName == nameof(IsEnabled)) entry.IsEnabled = IsEnabled;
         }
 
-        /// <summary>The error text replaces the helper text while HasError is set.</summary>
+        /// <summary>The error text is shown while HasError is set.</summary>
         private void ShowMessage()
         {
-            message.Text = HasError ? ErrorText : HelperText;
+            message.Text = HasError ? ErrorText : null;
             message.TextColor = HasError ? Material.Configuration.ColorConfiguration.Error : Color.Default;
             message.IsVisible = !string.IsNullOrEmpty(message.Text);
         }
@@ -86,18 +73,11 @@ namespace XF.Material.Forms.UI
         private void ApplyInputType()
         {
             MaterialTextFieldInputType type = InputType;
-            entry.IsPassword = type == MaterialTextFieldInputType.Password || type == MaterialTextFieldInputType.NumericPassword;
             entry.IsReadOnly = type == MaterialTextFieldInputType.CommandChoice;
             switch (type)
             {
-                case MaterialTextFieldInputType.Chat: entry.Keyboard = Keyboard.Chat; break;
                 case MaterialTextFieldInputType.Email: entry.Keyboard = Keyboard.Email; break;
-                case MaterialTextFieldInputType.Numeric:
-                case MaterialTextFieldInputType.NumericPassword: entry.Keyboard = Keyboard.Numeric; break;
-                case MaterialTextFieldInputType.Plain: entry.Keyboard = Keyboard.Plain; break;
-                case MaterialTextFieldInputType.Telephone: entry.Keyboard = Keyboard.Telephone; break;
-                case MaterialTextFieldInputType.Text: entry.Keyboard = Keyboard.Text; break;
-                case MaterialTextFieldInputType.Url: entry.Keyboard = Keyboard.Url; break;
+                case MaterialTextFieldInputType.Numeric: entry.Keyboard = Keyboard.Numeric; break;
                 default: entry.Keyboard = Keyboard.Default; break;
             }
         }

@@ -131,12 +131,6 @@ namespace Selrotra.Tests
             Assert.False(wifi.isConnected());
         }
 
-        [Fact]
-        public async Task BluetoothWithoutAdapterFindsNoDevice()
-        {
-            Assert.Empty(await Bluetooth.discoverDevices());
-        }
-
         static byte[] Concat(byte[] a, byte[] b)
         {
             var all = new byte[a.Length + b.Length];

@@ -145,9 +145,7 @@ namespace Selrotra.Tests
             SKBitmap front = Scans.Front("BX-1", 0, 0, false);
             imgf.ColorCorrectionCalibration(front);
             SKColor white = imgf.ColorCorrection(front, 0).GetPixel(20, 20);
-            SKColor neutral = imgf.ColorCorrection(front, 1).GetPixel(20, 20);
             Assert.Equal(new SKColor(240, 240, 240), white);
-            Assert.Equal(new SKColor(202, 202, 202), neutral);
         }
 
         [Fact]

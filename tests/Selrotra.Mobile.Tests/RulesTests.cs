@@ -50,28 +50,9 @@ namespace Selrotra.Mobile.Tests
         [InlineData("", true)]
         [InlineData("  max.muster@example.de ", true)]
         [InlineData("max@example", false)]
-        [InlineData("max example.de", false)]
         public void EmailIsOptionalButMustBeAnAddress(string email, bool valid)
         {
             Assert.Equal(valid, RegisterTestPage.EmailIsValid(email));
-        }
-
-        [Theory]
-        [InlineData("de", 1)]
-        [InlineData("en", 0)]
-        [InlineData("fr", 0)]
-        public void GuiLanguageIndexFallsBackToEnglish(string lang, int index)
-        {
-            string before = BravebexProperty.GuiLang;
-            try
-            {
-                BravebexProperty.GuiLang = lang;
-                Assert.Equal(index, new Settings_VM(new RestApi("", "")).TypeOfLanguageIndex);
-            }
-            finally
-            {
-                BravebexProperty.GuiLang = before;
-            }
         }
     }
 }

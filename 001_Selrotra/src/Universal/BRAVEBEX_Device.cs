@@ -44,7 +44,7 @@ namespace Selrotra.Universal
             callback = cb;
         }
 
-        public virtual void setConnectionName(string name)
+        public void setConnectionName(string name)
         {
             connectionName = name;
         }

@@ -43,10 +43,8 @@ namespace Selrotra.Universal
             get { return new System.Drawing.Rectangle(Window_880_970.X + QRCodeOffsetX, Window_880_970.Y + QRCodeOffsetY, QRCodeWidth, QRCodeHeight); }
         }
 
-        // Per-channel gains measured by ColorCorrectionCalibration (white reference -> 240) and
-        // the same gains scaled to keep the reference's brightness.
+        // Per-channel gains measured by ColorCorrectionCalibration (white reference -> 240).
         float[] whiteGains = { 1f, 1f, 1f };
-        float[] neutralGains = { 1f, 1f, 1f };
 
         /// <summary>
         /// True for a scan of the new camera model, which is mounted turned by 180 degrees: the
@@ -159,23 +157,17 @@ namespace Selrotra.Universal
                 sum[2] += c.Blue;
                 n++;
             }
-            double gray = (sum[0] + sum[1] + sum[2]) / (3.0 * n);
             for (int channel = 0; channel < 3; channel++)
-            {
-                double reference = Math.Max(1.0, sum[channel] / n);
-                whiteGains[channel] = (float)(240.0 / reference);
-                neutralGains[channel] = (float)(gray / reference);
-            }
+                whiteGains[channel] = (float)(240.0 / Math.Max(1.0, sum[channel] / n));
         }
 
         /// <summary>
-        /// Applies the calibration: mode 0 turns the white reference into neutral white (240),
-        /// mode 1 only removes its colour cast and keeps the brightness. Without calibration the
-        /// colours stay as they are.
+        /// Applies the calibration (mode 0, the one both programs use): the white reference becomes
+        /// neutral white (240). Without calibration the colours stay as they are.
         /// </summary>
         public SKBitmap ColorCorrection(SKBitmap bmp, int mode)
         {
-            float[] gains = mode == 1 ? neutralGains : whiteGains;
+            float[] gains = whiteGains;
             SKColor[] pixels = bmp.Pixels;
             for (int i = 0; i < pixels.Length; i++)
             {

@@ -18,16 +18,6 @@ namespace Selrotra.Universal
             openLink();
         }
 
-        /// <summary>
-        /// A new port name takes effect at once: the old port is closed and the new one opened.
-        /// </summary>
-        public override void setConnectionName(string name)
-        {
-            Stop();
-            base.setConnectionName(name);
-            Reconnect();
-        }
-
         private partial string defaultPortName();
         protected override partial bool linkOpen();
         protected override partial bool openLink();
