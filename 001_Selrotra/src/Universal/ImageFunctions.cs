@@ -167,12 +167,11 @@ namespace Selrotra.Universal
         /// </summary>
         public SKBitmap ColorCorrection(SKBitmap bmp, int mode)
         {
-            float[] gains = whiteGains;
             SKColor[] pixels = bmp.Pixels;
             for (int i = 0; i < pixels.Length; i++)
             {
                 SKColor c = pixels[i];
-                pixels[i] = new SKColor(clamp(c.Red * gains[0]), clamp(c.Green * gains[1]), clamp(c.Blue * gains[2]), c.Alpha);
+                pixels[i] = new SKColor(clamp(c.Red * whiteGains[0]), clamp(c.Green * whiteGains[1]), clamp(c.Blue * whiteGains[2]), c.Alpha);
             }
             return withPixels(bmp, pixels);
         }
