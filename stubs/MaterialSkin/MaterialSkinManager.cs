@@ -168,7 +168,8 @@ namespace MaterialSkin
                 else if (control is TabPage || EnforceBackcolorOnAllComponents)
                 {
                     control.BackColor = back;
-                    control.ForeColor = TextHighEmphasisColor;
+                    // Mono draws a date picker's field white whatever its BackColor: its text keeps the system colour.
+                    control.ForeColor = control is DateTimePicker ? SystemColors.WindowText : TextHighEmphasisColor;
                 }
                 ApplyTo(control.Controls, inner);
             }
