@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using MaterialSkin.Controls;
 using System.Windows.Forms;
@@ -12,9 +13,10 @@ namespace Selrotra
         private readonly ToolStripLabel label;
         private readonly string _url;
         private readonly string _fullPathWhereToSave;
+        private readonly string _sha256;
         private bool _result;
 
-        public FileDownloader(ToolStripProgressBar progressBar, ToolStripLabel label, string url, string fullPathWhereToSave)
+        public FileDownloader(ToolStripProgressBar progressBar, ToolStripLabel label, string url, string fullPathWhereToSave, string sha256)
         {
             if (string.IsNullOrEmpty(url)) { throw new ArgumentNullException("url"); }
             if (string.IsNullOrEmpty(fullPathWhereToSave)) { throw new ArgumentNullException("fullPathWhereToSave");  }
@@ -24,6 +26,7 @@ namespace Selrotra
 
             _url = url;
             _fullPathWhereToSave = fullPathWhereToSave;
+            _sha256 = sha256;
         }
 
         public bool StartDownload()
@@ -70,10 +73,28 @@ namespace Selrotra
                 label.Text = args.Error?.ToString();
                 return;
             } 
+            // The file is started only when its SHA-256 checksum is the one the server gave for the update.
+            if (!ChecksumMatches())
+            {
+                File.Delete(_fullPathWhereToSave);
+                label.Text = "Checksum wrong";
+                return;
+            }
             progressBar.Visible = false;
             label.Visible = false;
             System.Diagnostics.Process.Start(_fullPathWhereToSave);
             Application.Exit();
+        }
+
+        private bool ChecksumMatches()
+        {
+            using (var sha256 = System.Security.Cryptography.SHA256.Create())
+            using (var stream = File.OpenRead(_fullPathWhereToSave))
+            {
+                string hash = BitConverter.ToString(sha256.ComputeHash(stream)).Replace("-", "");
+                string expected = string.Concat((_sha256 ?? "").Where(c => !char.IsWhiteSpace(c)));
+                return string.Equals(hash, expected, StringComparison.OrdinalIgnoreCase);
+            }
         }
     }
 }

@@ -725,10 +725,9 @@ namespace Selrotra
             foreach (var resp in response)
             {
                 Console.WriteLine(resp);
-                // Only mDNS services whose display name starts with "BRAVEBEX-" are kept. A duplicate
-                // display name would make Add throw.
+                // Only mDNS services whose display name starts with "BRAVEBEX-" are kept, each name once.
                 if (resp.DisplayName.StartsWith("BRAVEBEX-"))
-                    rt.Add(resp.DisplayName, resp.IPAddress);
+                    rt[resp.DisplayName] = resp.IPAddress;
             }
 
             return rt;
@@ -1026,7 +1025,7 @@ namespace Selrotra
                         if (string.IsNullOrEmpty(fileName) || fileName == "." || fileName == "..")
                             return;
                         string savePath = Path.Combine(GetDownloadFolder(), fileName);
-                        fileDownloader = new FileDownloader(toolStripProgressBar1, toolStripStatusLabel_Download, restAPI.getDownloadURL() + onlineInfo.Filename, savePath);
+                        fileDownloader = new FileDownloader(toolStripProgressBar1, toolStripStatusLabel_Download, restAPI.getDownloadURL() + onlineInfo.Filename, savePath, onlineInfo.SHA256);
                         fileDownloader.StartDownload();
                     }
                 }
@@ -1071,7 +1070,8 @@ namespace Selrotra
                 for (int i = 0; i < utf16bytes.Length; i += 2)
                 {
                     Int16 unicode = (Int16)(utf16bytes[i] | (utf16bytes[i + 1] << 8));
-                    if (unicode > 256)
+                    // RTF writes characters from 0x8000 up as negative numbers, as this signed value has them.
+                    if (unicode > 256 || unicode < 0)
                         RTFText += string.Format("\\u{0}?", unicode);
                     else
                         RTFText += text[(i / 2)];
@@ -1186,6 +1186,8 @@ namespace Selrotra
 
             ml_QrCode.Text = Universal.Localizer.GetString("Scanning...");
             ml_QrCode.HighEmphasis = true;
+            // Until this scan succeeds, no strip is there to register.
+            testStripID = "";
 
             pictureBoxQR.Image = null;
             try
@@ -1509,7 +1511,10 @@ namespace Selrotra
                     value = v;
                 }
                 else
+                {
+                    tb.SetErrorState(false);
                     return false;
+                }
                 tb.SetErrorState(false);
                 return true;
             }
@@ -1683,11 +1688,13 @@ namespace Selrotra
                     return;
                 }
             }
+            manufacturer_id = -1;       // typed by hand: no maker picked
 
 
             try
             {
                 manufacturer = await restAPI.GetCarManufAsync(searchValue);
+                if (searchValue != mTB_CarMaker.Text) return;   // a reply for older text
                 mLB_Autocomplete.Items.Clear();
                 if (manufacturer.Count > 0)
                 {
@@ -1779,8 +1786,9 @@ namespace Selrotra
             try
             {
                 // Models are filtered by the manufacturer chosen last. This is -1 if that choice
-                // had an ID that is not numeric.
+                // had an ID that is not numeric, or if the maker was typed by hand since.
                 var cars = await restAPI.GetCarsAsync(manufacturer_id, searchValue);
+                if (searchValue != mTB_CarModel.Text) return;   // a reply for older text
 
                 mLB_Autocomplete.Items.Clear();
                 if (cars.Count > 0)

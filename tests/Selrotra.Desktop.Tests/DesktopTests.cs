@@ -58,6 +58,8 @@ namespace Selrotra.Desktop.Tests
                 power.Text = "-5";
                 Assert.True(power.GetErrorState());
                 Assert.False(send.Enabled);
+                power.Text = "";
+                Assert.True(send.Enabled);
                 power.Text = "150";
                 Assert.True(send.Enabled);
 
@@ -112,6 +114,15 @@ namespace Selrotra.Desktop.Tests
                     Get<MaterialLabel>(form, "mLabel_VersionNr").Text);
                 Call(form, "MainForm_FormClosing", null, null);
             }
+        }
+
+        [Fact]
+        public void HelpTextKeepsCharactersFrom0x8000Up()
+        {
+            Type builder = typeof(MainForm).GetNestedType("RtfBuilder", BindingFlags.NonPublic);
+            object rtf = Activator.CreateInstance(builder, true);
+            builder.GetMethod("AppendLine").Invoke(rtf, new object[] { "\u8A9E \u4E2D", true, true });
+            Assert.Contains(@"\u-30050? \u20013?", (string)builder.GetMethod("ToRtf").Invoke(rtf, null));
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace Selrotra.Desktop.Tests
             try
             {
                 Start(root + "/stubs/EvaluationServer/bin/Release/net10.0/EvaluationServer.dll", "listening",
-                    "--port", serverPort, "--device", Id, "--password", Password);
+                    "--port", serverPort, "--device", Id, "--password", Password, "--updates", Dir);
                 Start(root + "/stubs/BravebexDevice/bin/Release/net10.0/BravebexDevice.dll", "ready", "--id", Id, "--front", front,
                     "--back", back, "--uv", uv, "--http-host", "127.0.0.1", "--http-port", httpPort, "--pty", SerialPort);
             }
@@ -291,6 +291,12 @@ namespace Selrotra.Desktop.Tests
                 if (MulticastOnLoopback())
                 {
                     MaterialListBox found = Get<MaterialListBox>(form, "mlbWifiDevices");
+                    // The device announces a second service: its name is heard twice.
+                    using var mdns = new Makaretu.Dns.MulticastService(nics => System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                        .Where(n => n.NetworkInterfaceType == System.Net.NetworkInformation.NetworkInterfaceType.Loopback)) { UseIpv6 = false };
+                    using var discovery = new Makaretu.Dns.ServiceDiscovery(mdns);
+                    discovery.Advertise(new Makaretu.Dns.ServiceProfile(standIns.Id, "_bravebex._tcp", 80, new[] { System.Net.IPAddress.Loopback }));
+                    mdns.Start();
                     Call(form, "mbScanWifi_Click", null, EventArgs.Empty);
                     Until("the scan ends", () => Get<MaterialButton>(form, "mbScanWifi").Enabled, 60);
                     Assert.Contains(standIns.Id, found.Items.Select(i => i.SecondaryText));
@@ -345,6 +351,23 @@ namespace Selrotra.Desktop.Tests
         }
 
         [Fact]
+        public void UpdateWithAnotherChecksumThanOfferedIsDeletedNotStarted()
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            File.WriteAllText(Path.Combine(standIns.Dir, "Selrotra-9.0.0.exe"), "changed on the way");
+            string saved = Path.Combine(standIns.Dir, "Downloads", "Selrotra-9.0.0.exe");
+            string offered;
+            using (var sha256 = System.Security.Cryptography.SHA256.Create())
+                offered = BitConverter.ToString(sha256.ComputeHash(System.Text.Encoding.ASCII.GetBytes("the offered update"))).Replace("-", "");
+            var label = new ToolStripStatusLabel();
+
+            Assert.True(new FileDownloader(new ToolStripProgressBar(), label, standIns.ServerAddress + "download/Selrotra-9.0.0.exe", saved, offered).StartDownload());
+
+            Until("the download ends", () => label.Text == "Checksum wrong");
+            Assert.False(File.Exists(saved));
+        }
+
+        [Fact]
         public void RegisteredTestIsEvaluatedAndSent()
         {
             MainForm form = Open(2, "", standIns.WifiAddress);
@@ -358,6 +381,16 @@ namespace Selrotra.Desktop.Tests
                 Get<DateTimePicker>(form, "dateTimePicker_Time").Value = start;
                 Get<MaterialComboBox>(form, "mCB_TypeOfTest").SelectedIndex = 4;
                 Until("the strip is read", () => Get<MaterialLabel>(form, "ml_QrCode").Text == "QR Code: " + standIns.Strip);
+                // A retry that cannot reach the device leaves no strip to send; a good one brings it back.
+                var device = typeof(MainForm).GetField("bravebexDevice", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                object connected = device.GetValue(form);
+                device.SetValue(form, new Wifi("127.0.0.1:1"));
+                Call(form, "mB_RetryQRCode_Click", null, EventArgs.Empty);
+                Until("the retry fails", () => Get<MaterialLabel>(form, "ml_QrCode").Text != "Scanning...");
+                Assert.Equal("", Get<string>(form, "testStripID"));
+                device.SetValue(form, connected);
+                Call(form, "mB_RetryQRCode_Click", null, EventArgs.Empty);
+                Until("the strip is read again", () => Get<string>(form, "testStripID") == standIns.Strip);
                 Get<MaterialTextBox2>(form, "mTB_LicensePlate").Text = "B-T 100";
                 Call(form, "mB_SendData_Click", null, EventArgs.Empty);
                 Until("the form is cleared", () => Get<MaterialComboBox>(form, "mCB_TypeOfTest").SelectedIndex == -1);

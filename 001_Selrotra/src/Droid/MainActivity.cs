@@ -37,7 +37,7 @@ namespace Selrotra.Droid
             XF.Material.Forms.Material.Init(this);
             SkiaSharp.Views.Forms.Effects.Init();
             Acr.UserDialogs.UserDialogs.Init(this);
-            LoadApplication(new App());
+            LoadApplication(new App(new AndroidSpecificCode()));
         }
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)

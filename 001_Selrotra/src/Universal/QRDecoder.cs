@@ -19,7 +19,7 @@ namespace Selrotra.Universal
             for (byte i = 0xE0; i > 0x11; i -= 0x10)
             {
                 Logger.Log("QR threshold", i.ToString());
-                SKBitmap threshBmp = imgfunc.ThresholdBitmap(bmp, i);
+                using SKBitmap threshBmp = imgfunc.ThresholdBitmap(bmp, i);
                 var result = reader.Decode(threshBmp);
                 if(result != null)
                 {

@@ -46,10 +46,10 @@ namespace Selrotra.Views
                 var result = App.SpecificCode.isBluetoothEnabled(Android.App.Application.Context);
                 if (!result)
                 {
-                    // The alert is awaited off the constructor so the page can finish building.
+                    // The alert is shown on the main thread once the page has finished building.
                     // The process is killed whether or not settings were opened, so the user must
                     // restart after enabling Bluetooth.
-                    Task.Run(async () =>
+                    Device.BeginInvokeOnMainThread(async () =>
                     {
                         result = await DisplayAlert(Localizer.GetString("Warning"), Localizer.GetString("Please turn on Bluetooth first and restart the application."), Localizer.GetString("Open Bluetooth Settings"), Localizer.GetString("Cancel"));
                         if (result)
@@ -133,7 +133,7 @@ namespace Selrotra.Views
         {
             bool exit = (await MaterialDialog.Instance.ConfirmAsync(message: Localizer.GetString("Are you sure to exit?"),
                                                                              confirmingText: Localizer.GetString("Yes"),
-                                                                             dismissiveText: Localizer.GetString("No"))).Value;
+                                                                             dismissiveText: Localizer.GetString("No"))) ?? false;
 
             if (exit)
             {
@@ -181,12 +181,14 @@ namespace Selrotra.Views
                         });
                         downloadManager.Start(file, true);
 
-                        // This handler runs on every change to the download manager's collection,
-                        // so it checks this file's own status each time.
-                        downloadManager.CollectionChanged += new NotifyCollectionChangedEventHandler((sender, e) =>
+                        // This handler runs on every change to the download manager's collection
+                        // until this file is completed, so it checks this file's own status each time.
+                        NotifyCollectionChangedEventHandler queueChanged = null;
+                        queueChanged = new NotifyCollectionChangedEventHandler((sender, e) =>
                         {
                             if(file.Status == DownloadFileStatus.COMPLETED)
                             {
+                                downloadManager.CollectionChanged -= queueChanged;
                                 //Check checksum
                                 try
                                 {
@@ -243,6 +245,7 @@ namespace Selrotra.Views
                                 outputFile.Delete();
                             }
                         });
+                        downloadManager.CollectionChanged += queueChanged;
          
               
 

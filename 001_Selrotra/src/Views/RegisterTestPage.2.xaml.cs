@@ -105,12 +105,15 @@ namespace Selrotra.Views
 				mLB_AutocompleteFrame.IsVisible = false;
 				return;
 			}
+			// Typed by hand: no maker is picked, so no models of an earlier pick are suggested.
+			manufacturer_id = -1;
 
 			try
 			{
-				// The request is awaited without cancellation, so a slower reply for an earlier
-				// text can arrive after a newer one and replace its suggestions.
+				// A reply for text that has changed meanwhile is dropped; the newer text's own
+				// request fills the list.
 				manufacturer = await App.restAPI.GetCarManufAsync(compare);
+				if (compare != mTB_CarMaker.Text) return;
 				registerTestViewModel.AutocompleteItems.Clear();
 				if (manufacturer.Count > 0)
 				{
@@ -193,8 +196,9 @@ namespace Selrotra.Views
             try
             {
 				// The maker id is only set by picking a maker suggestion and becomes -1 when its
-				// id does not parse as an integer.
+				// id does not parse as an integer or the maker is typed by hand.
 				List<Car> cars = await App.restAPI.GetCarsAsync(manufacturer_id, mTB_CarModel.Text);
+				if (compare != mTB_CarModel.Text) return;
                 registerTestViewModel.AutocompleteItems.Clear();
                 if (cars.Count > 0)
                 {

@@ -219,6 +219,8 @@ namespace Selrotra.Views
             ml_QrCode.Text = Localizer.GetString("Scanning...");
             ml_QrCode.TextColor = Color.DarkGray;
             pictureBoxQR.IsVisible = false;
+            // Until this scan succeeds, no strip is there to register.
+            registerTestViewModel.TestStripID = "";
             try
             {
                 if (App.bravebexDevice == null)
@@ -228,7 +230,7 @@ namespace Selrotra.Views
 
                 ImageFunctions imgf = new ImageFunctions();
 
-                SKBitmap bitmap_Front = await App.bravebexDevice.getFront();
+                using SKBitmap bitmap_Front = await App.bravebexDevice.getFront();
 
                 String stripID = "";
 
@@ -239,8 +241,9 @@ namespace Selrotra.Views
                 {
                     // Crops the region (x 0, y 600, 800 wide, 600 high) of the front image that is
                     // searched for the strip's QR code, then white-balances it before decoding.
-                    bitmap_QR = imgf.CopyRegionToBitmap(bitmap_Front, new System.Drawing.Rectangle(0, 600, 800, 600));
-                    bitmap_QR = imgf.AWB_like_gimp(bitmap_QR, 1);
+                    bitmap_QR?.Dispose();
+                    using SKBitmap crop = imgf.CopyRegionToBitmap(bitmap_Front, new System.Drawing.Rectangle(0, 600, 800, 600));
+                    bitmap_QR = imgf.AWB_like_gimp(crop, 1);
 
                     try
                     {
@@ -266,7 +269,7 @@ namespace Selrotra.Views
 
 
                 // The decoded ID is checked with the server before it is stored, so TestStripID
-                // stays unchanged when the strip is already registered or already used.
+                // stays empty when the strip is already registered or already used.
                 TestStripValidationResult stripValidationResult = await App.restAPI.ValidateQRCode(stripID);
 
                 if(stripValidationResult.result == TestStripValidationResult.Validation.STRIP_ALREADY_REGISTERED)
@@ -541,7 +544,7 @@ namespace Selrotra.Views
 
         /// <summary>
         /// Returns true only for a non-negative number that parses in the current culture. Empty
-        /// text returns false but does not set an error. Parse failures and negative values set the
+        /// text returns false and clears the error. Parse failures and negative values set the
         /// error text and return false. value is 0 whenever the result is false.
         /// </summary>
         private bool checkNumber(MaterialTextField tb, out double value)
@@ -561,6 +564,7 @@ namespace Selrotra.Views
                     value = value1;
                 }
                 else {
+                    tb.HasError = false;
                     return false;
                 }
                 tb.HasError = false;

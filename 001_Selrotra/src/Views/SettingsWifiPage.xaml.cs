@@ -44,9 +44,8 @@ namespace Selrotra.Views
                 Console.WriteLine(host);
                 if (host.DisplayName.StartsWith("BRAVEBEX-"))
                 {
-                    // Add throws on a duplicate name, so two hosts announcing the same BRAVEBEX- name
-                    // would fail the whole scan.
-                    devices_with_bravebexNames.Add(host.DisplayName, host.IPAddress);
+                    // A name announced twice is kept once, with the address heard last.
+                    devices_with_bravebexNames[host.DisplayName] = host.IPAddress;
                 }
             }
             return devices_with_bravebexNames;
