@@ -374,8 +374,16 @@ namespace Android.Content
             return this;
         }
 
+        /// <summary>Deprecated from API 33 on, where the typed overload takes its place.</summary>
+        public Java.Lang.Object GetParcelableExtra(string name)
+        {
+            return extras.TryGetValue(name, out Java.Lang.Object value) ? value : null;
+        }
+
+        /// <summary>Added in API 33: on an older Android the method is not there.</summary>
         public Java.Lang.Object GetParcelableExtra(string name, Java.Lang.Class clazz)
         {
+            if ((int)Android.OS.Build.VERSION.SdkInt < 33) throw new MissingMethodException("Intent", "getParcelableExtra(String, Class)");
             return extras.TryGetValue(name, out Java.Lang.Object value) && clazz.Type.IsInstanceOfType(value) ? value : null;
         }
     }

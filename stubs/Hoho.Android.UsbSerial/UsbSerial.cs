@@ -214,16 +214,18 @@ namespace Hoho.Android.UsbSerial.Util
     public static class UsbManagerExtensions
     {
         /// <summary>
-        /// This host has no permission dialog: access is granted, and the answer arrives as Android's permission
-        /// broadcast does, on the main thread after what runs there now.
+        /// This host has no permission dialog: access is granted, or denied where the setting ANDROID_USB_PERMISSION
+        /// is "deny" (a user who says no), and the answer arrives as Android's permission broadcast does, on the main
+        /// thread after what runs there now.
         /// </summary>
         public static Task<bool> RequestPermissionAsync(this UsbManager manager, UsbDevice device, Context context)
         {
             TaskCompletionSource<bool> granted = new TaskCompletionSource<bool>();
+            bool allowed = Environment.GetEnvironmentVariable("ANDROID_USB_PERMISSION") != "deny";
             Looper.MainLooper.Post(() =>
             {
-                Console.WriteLine("[host] USB permission granted: " + device.ProductName);
-                granted.SetResult(true);
+                Console.WriteLine("[host] USB permission " + (allowed ? "granted: " : "denied: ") + device.ProductName);
+                granted.SetResult(allowed);
             });
             return granted.Task;
         }

@@ -39,6 +39,8 @@ namespace Selrotra.Mobile.Tests
         public MainActivity Activity;
         /// <summary>The device the app connected to while it started.</summary>
         public BRAVEBEX_Device StartDevice;
+        /// <summary>How often the user allowed the USB adapter while the app started.</summary>
+        public int UsbPermissionsAtStart;
         public readonly byte[] Update = Encoding.ASCII.GetBytes("update package");
         private readonly List<Process> processes = new List<Process>();
 
@@ -80,6 +82,12 @@ namespace Selrotra.Mobile.Tests
                 a.Result.TrySetResult(Choice ?? a.Cancel);
             });
 
+            int usbPermissions = 0;
+            MessagingCenter.Subscribe<object, string>(this, "USBDevice", (sender, message) =>
+            {
+                if (message == "permissionGranted") usbPermissions++;
+            });
+
             var started = new TaskCompletionSource<bool>();
             var thread = new Thread(() =>
             {
@@ -99,6 +107,7 @@ namespace Selrotra.Mobile.Tests
             WaitFor(() => Application.Current?.MainPage is AppShell);
             StartDevice = App.bravebexDevice;
             Current<MainPage>();
+            UsbPermissionsAtStart = OnMain(() => usbPermissions);
         }
 
         public void Dispose()
@@ -265,6 +274,29 @@ namespace Selrotra.Mobile.Tests
         }
 
         [Fact]
+        public void StartAsksForTheUsbAdapterOnce()
+        {
+            Assert.Equal(1, app.UsbPermissionsAtStart);
+        }
+
+        [Fact]
+        public void DeniedUsbPermissionIsAskedForAgainAtTheNextResume()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_USB_PERMISSION", "deny");
+            try
+            {
+                app.OnMain(() => app.Activity.FindConnectedUSBSerialPorts()).Wait();
+                Assert.Null(MainActivity.usbSerialPort);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ANDROID_USB_PERMISSION", null);
+            }
+            app.OnMain(() => app.Activity.PerformResume());
+            app.WaitFor(() => MainActivity.usbSerialPort != null);
+        }
+
+        [Fact]
         public void UnitsChosenInSettingsReachRegisterPage()
         {
             var register = app.GoTo<RegisterTestPage>("//Register");
@@ -318,14 +350,22 @@ namespace Selrotra.Mobile.Tests
             Assert.True(App.bravebexDevice.isConnected());
             string link = Environment.GetEnvironmentVariable("BRAVEBEX_SERIAL_DEVICE");
             string target = new FileInfo(link).LinkTarget;
+            // On Android 11 (API 30), before the typed extras.
+            Environment.SetEnvironmentVariable("ANDROID_API_LEVEL", "30");
+            try
+            {
+                File.Delete(link);
+                app.WaitFor(() => App.bravebexDevice == null);
 
-            File.Delete(link);
-            app.WaitFor(() => App.bravebexDevice == null);
-
-            File.CreateSymbolicLink(link, target);
-            // Android brings the activity (its intent filter names the adapter) back, whose OnResume looks again.
-            app.OnMain(() => { _ = app.Activity.FindConnectedUSBSerialPorts(); });
-            app.WaitFor(() => App.bravebexDevice is Serial serial && serial.isConnected());
+                File.CreateSymbolicLink(link, target);
+                // Android brings the activity (its intent filter names the adapter) back, whose OnResume looks again.
+                app.OnMain(() => { _ = app.Activity.FindConnectedUSBSerialPorts(); });
+                app.WaitFor(() => App.bravebexDevice is Serial serial && serial.isConnected());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ANDROID_API_LEVEL", null);
+            }
         }
 
         [Fact]
@@ -363,6 +403,25 @@ namespace Selrotra.Mobile.Tests
             // Choosing the test type scans the strip's QR code and checks it with the server.
             app.OnMain(() => page.FindByName<Picker>("mCB_TypeOfTest").SelectedIndex = 0);
             app.WaitFor(() => vm.TestStripID == strip);
+
+            // A retry that reads a strip registered before leaves no strip to send; a good one brings it back.
+            var other = new TestPreparation { type = "fca_brake_fluid", starttime = DateTimeOffset.Now.ToUnixTimeSeconds() };
+            other.test_strip_id["value"] = "STRIP-4712";
+            Assert.True(await new RestApi(AppFixture.DeviceId, "secret").RegisterBravebexTest(other));
+            Images.WriteFront(app.FrontPath, "STRIP-4712");
+            app.OnMain(() => page.FindByName<Button>("mB_RetryQRCode").SendClicked());
+            app.WaitFor(() => page.FindByName<Label>("ml_QrCode").Text == "Test is already registered");
+            Assert.Equal("", vm.TestStripID);
+            Images.WriteFront(app.FrontPath, strip);
+            app.OnMain(() => page.FindByName<Button>("mB_RetryQRCode").SendClicked());
+            app.WaitFor(() => vm.TestStripID == strip);
+
+            // A wrong number blocks sending until it is corrected or cleared.
+            var year = app.OnMain(() => page.FindByName<MaterialTextField>("mTB_Year"));
+            app.OnMain(() => year.Text = "19x5");
+            Assert.False(vm.SendButtonEnabled);
+            app.OnMain(() => year.Text = "");
+            Assert.True(vm.SendButtonEnabled);
 
             var maker = app.OnMain(() => page.FindByName<MaterialTextField>("mTB_CarMaker"));
             var list = app.OnMain(() => page.FindByName<ListView>("mLB_Autocomplete"));
@@ -413,6 +472,12 @@ namespace Selrotra.Mobile.Tests
             var page = new SettingsWifiPage { IsPlatformEnabled = true };
             app.OnMain(() => Shell.Current.Navigation.PushAsync(page));
             string entry = "127.0.0.1 (" + AppFixture.DeviceId + ")";
+            // The device announces a second service: its name is heard twice.
+            using var mdns = new Makaretu.Dns.MulticastService(nics => System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                .Where(n => n.NetworkInterfaceType == System.Net.NetworkInformation.NetworkInterfaceType.Loopback)) { UseIpv6 = false };
+            using var discovery = new Makaretu.Dns.ServiceDiscovery(mdns);
+            discovery.Advertise(new Makaretu.Dns.ServiceProfile(AppFixture.DeviceId, "_bravebex._tcp", 80, new[] { IPAddress.Loopback }));
+            mdns.Start();
 
             app.OnMain(() => page.FindByName<Button>("mbScanWifi").SendClicked());
 

@@ -38,6 +38,8 @@ namespace Selrotra.Droid
     public static UsbSerialPort usbSerialPort;
     BroadcastReceiver detachedReceiver;
     BroadcastReceiver attachedReceiver;
+    // The USB search that OnCreate or OnResume started last; one runs at a time.
+    System.Threading.Tasks.Task usbSearch = System.Threading.Tasks.Task.CompletedTask;
     protected async override void OnCreate(Bundle savedInstanceState)
     {
       Selrotra.Views.MainPage.EmulateBackPressed = OnBackPressedDispatcher.OnBackPressed;
@@ -74,7 +76,7 @@ namespace Selrotra.Droid
 
       // Because of the await, LoadApplication runs only after the search has finished, including
       // any USB permission dialog.
-      if (usbSerialPort == null) await FindConnectedUSBSerialPorts();
+      if (usbSerialPort == null) await (usbSearch = FindConnectedUSBSerialPorts());
 
       AndroidSpecificCode androidSpecificCode = new AndroidSpecificCode();
       App app = new App(androidSpecificCode);
@@ -85,10 +87,11 @@ namespace Selrotra.Droid
     {
       base.OnResume();
 
-      // Retries on every resume while no port is known, for example after a detach.
-      if (usbSerialPort == null)
+      // Retries on every resume while no port is known, for example after a detach, unless a
+      // search (such as the one OnCreate still awaits) is running.
+      if (usbSerialPort == null && usbSearch.IsCompleted)
       {
-       await FindConnectedUSBSerialPorts();
+       await (usbSearch = FindConnectedUSBSerialPorts());
       }
 
       // Receivers exist only while in the foreground. OnPause unregisters and nulls them, so these
@@ -204,7 +207,9 @@ namespace Selrotra.Droid
 
       public override void OnReceive(Context context, Intent intent)
       {
-        UsbDevice device = intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice;
+        // The typed overload exists from API 33 (Tiramisu) on.
+        UsbDevice device = (int)Build.VERSION.SdkInt >= 33 ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
+          : intent.GetParcelableExtra(UsbManager.ExtraDevice) as UsbDevice;
         Android.Util.Log.Info(TAG, "USB device detached: " + device.DeviceName);
 
         // Clearing the port makes the next OnResume search again.
@@ -232,7 +237,9 @@ namespace Selrotra.Droid
 
       public override void OnReceive(Context context, Intent intent)
       {
-        UsbDevice device = intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice;
+        // The typed overload exists from API 33 (Tiramisu) on.
+        UsbDevice device = (int)Build.VERSION.SdkInt >= 33 ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
+          : intent.GetParcelableExtra(UsbManager.ExtraDevice) as UsbDevice;
         Android.Util.Log.Info(TAG, "USB device attached: " + device.DeviceName);
         
         try
@@ -282,12 +289,13 @@ namespace Selrotra.Droid
         {
           usbSerialPort = driver.Ports[0]; // Write into this global FIELD the most recent serial-USB hardware
           // The port is stored before access is granted. "permissionGranted" is sent only when the
-          // user allows it.
+          // user allows it; when the user denies it, the port is dropped so the next resume asks again.
           if(await usbManager.RequestPermissionAsync(usbSerialPort.Driver.Device, this))
           {
             Console.WriteLine("Permissions zugelassen");
             MessagingCenter.Send<Object, string>(this, "USBDevice", "permissionGranted");
           }
+          else usbSerialPort = null;
         }
       }
       Console.WriteLine("Done refreshing");
