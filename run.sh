@@ -16,12 +16,12 @@ STRIP_ID=${STRIP_ID:-STRIP-0001}
 SERVER_PORT=${SERVER_PORT:-8090}
 SERIAL_DEVICE=${SERIAL_DEVICE:-/dev/ttyUSB-BRAVEBEX}
 DEVICE_BIN=stubs/BravebexDevice/bin/Release/net10.0
-DESKTOP_BIN=001_Selrotra/bin/Release
+DESKTOP_BIN=Selrotra/bin/Release
 
 build() {
     dotnet build -c Release -v q -nologo stubs/BravebexDevice/BravebexDevice.csproj
     dotnet build -c Release -v q -nologo stubs/EvaluationServer/EvaluationServer.csproj
-    dotnet build -c Release -v q -nologo 001_Selrotra/Selrotra.Desktop.csproj
+    dotnet build -c Release -v q -nologo Selrotra/Selrotra.Desktop.csproj
     dotnet build -c Release -v q -nologo stubs/AndroidHost/AndroidHost.csproj
 }
 

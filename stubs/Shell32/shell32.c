@@ -1,4 +1,4 @@
-/* Stands in for Windows' shell32.dll under mono (dllmap in 001_Selrotra/src/App.config): only
+/* Stands in for Windows' shell32.dll under mono (dllmap in Selrotra/src/App.config): only
    SHGetKnownFolderPath, and of the known folders only FOLDERID_Downloads, the user's Downloads folder
    ($XDG_DOWNLOAD_DIR, else $HOME/Downloads).
    mono (6.8) ignores PreserveSig = false on a P/Invoke: it passes the three declared arguments and
