@@ -2,7 +2,7 @@ using SkiaSharp;
 using System.IO;
 
 namespace Selrotra.Universal {
-	static class ImgFunctions2 {
+	static class BitmapExtensions {
 		/// <summary>
 		/// SkiaSharp quality scale 0–100; static and writable, so a change affects every later
 		/// save.
@@ -10,13 +10,11 @@ namespace Selrotra.Universal {
 		public static int JPEG_QUALITY = 95;
 		public static byte[] SaveJPG (this SKBitmap bmp)
 		{
-			byte[] result;
 			MemoryStream ms = new MemoryStream();
 			using (var stream = new SKManagedWStream(ms)) {
-				bmp.Encode(stream, SKEncodedImageFormat.Jpeg, ImgFunctions2.JPEG_QUALITY);
-				result = ms.ToArray();
+				bmp.Encode(stream, SKEncodedImageFormat.Jpeg, JPEG_QUALITY);
+				return ms.ToArray();
 			}
-			return result;
 		}
 	}
 }
