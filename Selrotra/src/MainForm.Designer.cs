@@ -52,7 +52,7 @@ namespace Selrotra
             this.pictureBox4 = new System.Windows.Forms.PictureBox();
             this.materialLabel65 = new MaterialSkin.Controls.MaterialLabel();
             this.listView1 = new System.Windows.Forms.ListView();
-            this.mTabControl_Log = new MaterialSkin.Controls.MaterialTabControl();
+            this.mTabControl_Main = new MaterialSkin.Controls.MaterialTabControl();
             this.tabPage14 = new System.Windows.Forms.TabPage();
             this.tabPage15 = new System.Windows.Forms.TabPage();
             this.materialLabel9 = new MaterialSkin.Controls.MaterialLabel();
@@ -155,7 +155,7 @@ namespace Selrotra
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox5)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox6)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox4)).BeginInit();
-            this.mTabControl_Log.SuspendLayout();
+            this.mTabControl_Main.SuspendLayout();
             this.tabPage14.SuspendLayout();
             this.tabPage15.SuspendLayout();
             this.mCard_Register.SuspendLayout();
@@ -448,20 +448,20 @@ namespace Selrotra
             this.listView1.UseCompatibleStateImageBehavior = false;
             this.listView1.ItemActivate += new System.EventHandler(this.listView1_ItemActivate);
             // 
-            // mTabControl_Log
+            // mTabControl_Main
             // 
-            this.mTabControl_Log.Controls.Add(this.tabPage14);
-            this.mTabControl_Log.Controls.Add(this.tabPage15);
-            this.mTabControl_Log.Controls.Add(this.tabPage16);
-            this.mTabControl_Log.Controls.Add(this.tabPage17);
-            this.mTabControl_Log.Controls.Add(this.tabPage13);
-            this.mTabControl_Log.Depth = 0;
-            resources.ApplyResources(this.mTabControl_Log, "mTabControl_Log");
-            this.mTabControl_Log.ImageList = this.menuIconList2;
-            this.mTabControl_Log.MouseState = MaterialSkin.MouseState.HOVER;
-            this.mTabControl_Log.Multiline = true;
-            this.mTabControl_Log.Name = "mTabControl_Log";
-            this.mTabControl_Log.SelectedIndex = 0;
+            this.mTabControl_Main.Controls.Add(this.tabPage14);
+            this.mTabControl_Main.Controls.Add(this.tabPage15);
+            this.mTabControl_Main.Controls.Add(this.tabPage16);
+            this.mTabControl_Main.Controls.Add(this.tabPage17);
+            this.mTabControl_Main.Controls.Add(this.tabPage13);
+            this.mTabControl_Main.Depth = 0;
+            resources.ApplyResources(this.mTabControl_Main, "mTabControl_Main");
+            this.mTabControl_Main.ImageList = this.menuIconList2;
+            this.mTabControl_Main.MouseState = MaterialSkin.MouseState.HOVER;
+            this.mTabControl_Main.Multiline = true;
+            this.mTabControl_Main.Name = "mTabControl_Main";
+            this.mTabControl_Main.SelectedIndex = 0;
             // 
             // tabPage14
             // 
@@ -1072,7 +1072,7 @@ namespace Selrotra
             this.mB_FirmwareUpdate.Type = MaterialSkin.Controls.MaterialButton.MaterialButtonType.Contained;
             this.mB_FirmwareUpdate.UseAccentColor = false;
             this.mB_FirmwareUpdate.UseVisualStyleBackColor = true;
-            this.mB_FirmwareUpdate.Click += new System.EventHandler(this.mB_FirmwareUpadet_Click);
+            this.mB_FirmwareUpdate.Click += new System.EventHandler(this.mB_FirmwareUpdate_Click);
             // 
             // mB_WIFI_Config
             // 
@@ -1563,10 +1563,10 @@ namespace Selrotra
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.ContextMenuStrip = this.materialContextMenuStrip2;
-            this.Controls.Add(this.mTabControl_Log);
+            this.Controls.Add(this.mTabControl_Main);
             this.Controls.Add(this.statusStrip1);
             this.DrawerShowIconsWhenHidden = true;
-            this.DrawerTabControl = this.mTabControl_Log;
+            this.DrawerTabControl = this.mTabControl_Main;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
             this.Name = "MainForm";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
@@ -1598,7 +1598,7 @@ namespace Selrotra
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox5)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox6)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox4)).EndInit();
-            this.mTabControl_Log.ResumeLayout(false);
+            this.mTabControl_Main.ResumeLayout(false);
             this.tabPage14.ResumeLayout(false);
             this.tabPage15.ResumeLayout(false);
             this.tabPage15.PerformLayout();
@@ -1636,7 +1636,7 @@ namespace Selrotra
 
         #endregion
 
-        private MaterialSkin.Controls.MaterialTabControl mTabControl_Log;
+        private MaterialSkin.Controls.MaterialTabControl mTabControl_Main;
         private MaterialSkin.Controls.MaterialContextMenuStrip materialContextMenuStrip2;
         private System.Windows.Forms.ImageList menuIconList2;
         private System.Windows.Forms.StatusStrip statusStrip1;

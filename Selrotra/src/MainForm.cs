@@ -39,7 +39,7 @@ namespace Selrotra
         FileDownloader fileDownloader = null;
         bool API_connectionChecked = false;
 
-        List<Universal.Manuf> manufacturer;
+        List<Universal.Manuf> manufacturers;
         int manufacturer_id;
         bool skipScan;
         MaterialSkin.Controls.MaterialTextBox2 mTB_autocomplete;
@@ -130,12 +130,12 @@ namespace Selrotra
 
             richTextBox2.SelectionBullet = true;
             richTextBox2.BulletIndent = 20;
-            RtfBuilder rtfEvalute = new RtfBuilder();
-            rtfEvalute.AppendLine(Universal.Localizer.GetString("The matured test should be evaluated within 48 hours if possible."), firstLine: true);
-            rtfEvalute.AppendLine(Universal.Localizer.GetString("Insert the test into the device and click on EVALUATE."));
-            rtfEvalute.AppendLine(Universal.Localizer.GetString("If the scans are OK, press SEND. The images are sent to the evaluation server."));
-            rtfEvalute.AppendLine(Universal.Localizer.GetString("After a short time you will receive a PDF file with the result by e-mail."), lastLine: true);
-            richTextBox2.Rtf = rtfEvalute.ToRtf();
+            RtfBuilder rtfEvaluate = new RtfBuilder();
+            rtfEvaluate.AppendLine(Universal.Localizer.GetString("The matured test should be evaluated within 48 hours if possible."), firstLine: true);
+            rtfEvaluate.AppendLine(Universal.Localizer.GetString("Insert the test into the device and click on EVALUATE."));
+            rtfEvaluate.AppendLine(Universal.Localizer.GetString("If the scans are OK, press SEND. The images are sent to the evaluation server."));
+            rtfEvaluate.AppendLine(Universal.Localizer.GetString("After a short time you will receive a PDF file with the result by e-mail."), lastLine: true);
+            richTextBox2.Rtf = rtfEvaluate.ToRtf();
             richTextBox2.SelectAll();
             if (Settings.Default.GuiLang == "ar")
             {
@@ -369,7 +369,7 @@ namespace Selrotra
         #region Evaluation
         private void mb_RegisterTest_Click(object sender, EventArgs evt)
         {
-            mTabControl_Log.SelectedIndex = 1;
+            mTabControl_Main.SelectedIndex = 1;
         }
 
         private async void mB_Evaluate_Click(object sender, EventArgs evt)
@@ -394,7 +394,7 @@ namespace Selrotra
             mB_EvalRetry.Enabled = true;
             this.materialProgressBar2.Value = 0;
 
-            mTabControl_Log.SelectedIndex = 2;
+            mTabControl_Main.SelectedIndex = 2;
             ImageList imageList = new ImageList();
             imageList.ImageSize = new Size(256, 256);
             imageList.ColorDepth = ColorDepth.Depth24Bit;
@@ -415,19 +415,18 @@ namespace Selrotra
                 // drives rotation of the front and UV images.
                 bool newCameraModel = imgf.isNewCameraModel(originalBack);
                 imgf.OptionalImageRotation(originalBack, newCameraModel);
-                SKBitmap original = originalBack;
                 SKBitmap bmp_Back = imgf.windowDetection(originalBack);
 
                 materialProgressBar2.Value = 1;
                 // Only the window position is taken from windowDetection. The crop is cut from the
                 // unprocessed original.
-                bmp_Back = imgf.CopyRegionToBitmap(original, imgf.Window_880_970);
+                bmp_Back = imgf.CopyRegionToBitmap(originalBack, imgf.Window_880_970);
                 bmp_Back = imgf.AWB_like_gimp(bmp_Back, 1);         // 878 x 971 
 
                 // The scannedImage slots follow the IMG_ID_* constants and the order of the list
                 // view items (front, back, UV, QR). listView1_ItemActivate indexes the array by
                 // item position, so the two orders must stay aligned.
-                scannedImage[1] = bmp_Back;
+                scannedImage[IMG_ID_BACK] = bmp_Back;
                 imageList.Images.Add("Back", SK2Bitmap.ToBitmap(bmp_Back));
                 listViewItemBack.ImageKey = "Back";
 
@@ -439,7 +438,7 @@ namespace Selrotra
                 imgf.ColorCorrectionCalibration(originalFront);
                 originalFront = imgf.ColorCorrection(originalFront, 0);
                 SKBitmap bmp_Front = imgf.CopyRegionToBitmap(originalFront, imgf.Window_880_970); // 878 x 971
-                scannedImage[0] = bmp_Front;     // für spätere Bildanzeige
+                scannedImage[IMG_ID_FRONT] = bmp_Front;     // für spätere Bildanzeige
                 imageList.Images.Add("Front", SK2Bitmap.ToBitmap(bmp_Front));
                 listViewItemFront.ImageKey = "Front";
 
@@ -447,19 +446,19 @@ namespace Selrotra
                 // QR-Code
                 SKBitmap bmp_QRCode = imgf.CopyRegionToBitmap(originalFront, imgf.Window_QRCode);
                 bmp_QRCode = imgf.AWB_like_gimp(bmp_QRCode, 0);
-                scannedImage[3] = bmp_QRCode;     // für spätere Bildanzeige
+                scannedImage[IMG_ID_QR] = bmp_QRCode;     // für spätere Bildanzeige
                 imageList.Images.Add("QR", SK2Bitmap.ToBitmap(bmp_QRCode));
                 listViewItemQR.ImageKey = "QR";
 
-                Universal.QRDecoder dq = new Universal.QRDecoder();
-                string stripID = dq.Decode(bmp_QRCode);
+                Universal.QRDecoder qrDecoder = new Universal.QRDecoder();
+                string stripID = qrDecoder.Decode(bmp_QRCode);
                 listViewItemQR.Text = stripID;
 
                 //UV Licht
                 SKBitmap originalUV = await bravebexDevice.getUV();
                 imgf.OptionalImageRotation(originalUV, newCameraModel);
                 SKBitmap bmp_UV = imgf.CopyRegionToBitmap(originalUV, imgf.Window_880_970);  // 878 x 971
-                scannedImage[2] = bmp_UV;     // für spätere Bildanzeige
+                scannedImage[IMG_ID_UV] = bmp_UV;     // für spätere Bildanzeige
                 imageList.Images.Add("UV", SK2Bitmap.ToBitmap(bmp_UV));
                 listViewItemUV.ImageKey = "UV";
 
@@ -514,7 +513,7 @@ namespace Selrotra
 
         private void mB_EvalCancel_Click(object sender, EventArgs e)
         {
-            mTabControl_Log.SelectedIndex = 0;
+            mTabControl_Main.SelectedIndex = 0;
         }
 
         private async void mB_EvalOK_Click(object sender, EventArgs evt)
@@ -551,7 +550,7 @@ namespace Selrotra
 
                 panelEvaluationButton.Visible = false;
                 panelLoading.Visible = false;
-                mTabControl_Log.SelectedIndex = 0;
+                mTabControl_Main.SelectedIndex = 0;
                 // Clearing testData after a successful send prevents the same images from being
                 // submitted again.
                 clearTestData();
@@ -699,13 +698,13 @@ namespace Selrotra
             mTB_DeviceID.Text = devicename;
             updateDeviceName(devicename);
 
-            string tmpBTAddr = Settings.Default.BTAddr;
+            string previousBTAddr = Settings.Default.BTAddr;
             mTBTAddr.Text = ((MaterialListBox)sender).SelectedItem.SecondaryText;
             Settings.Default.BTAddr = mTBTAddr.Text;
             Settings.Default.Save();
             // Reconnecting only when the address really changed avoids tearing down a working link
             // on a repeated click.
-            if (tmpBTAddr != Settings.Default.BTAddr)               // änderunung vornehmen
+            if (previousBTAddr != Settings.Default.BTAddr)               // änderunung vornehmen
             {
                 await changeConnection();
             }
@@ -721,16 +720,16 @@ namespace Selrotra
 
             var response = await Zeroconf.ZeroconfResolver.ResolveAsync(domains.Select(g => g.Key));
 
-            Dictionary<string, string> rt = new Dictionary<string, string>();
+            Dictionary<string, string> devices = new Dictionary<string, string>();
             foreach (var resp in response)
             {
                 Console.WriteLine(resp);
                 // Only mDNS services whose display name starts with "BRAVEBEX-" are kept, each name once.
                 if (resp.DisplayName.StartsWith("BRAVEBEX-"))
-                    rt[resp.DisplayName] = resp.IPAddress;
+                    devices[resp.DisplayName] = resp.IPAddress;
             }
 
-            return rt;
+            return devices;
         }
 
         private async void mbScanWifi_Click(object sender, EventArgs e)
@@ -860,7 +859,7 @@ namespace Selrotra
             wifiForm.Show(this);
         }
 
-        private void mB_FirmwareUpadet_Click(object sender, EventArgs e)
+        private void mB_FirmwareUpdate_Click(object sender, EventArgs e)
         {
             // The scanner timer is handed to the firmware form, presumably so that polling can be
             // paused during a flash.
@@ -1211,8 +1210,8 @@ namespace Selrotra
 
                     try
                     {
-                        Universal.QRDecoder dq = new Universal.QRDecoder();
-                        stripID = dq.Decode(bmp_QRCode);
+                        Universal.QRDecoder qrDecoder = new Universal.QRDecoder();
+                        stripID = qrDecoder.Decode(bmp_QRCode);
                     }
                     catch (Universal.BravebexException ex)
                     {
@@ -1414,25 +1413,24 @@ namespace Selrotra
                 testPreparation.customer_mail.Add("value", mTB_EMail.Text);
 
                 // set Starttime
-                Int64 StartTime = ((DateTimeOffset)(dateTimePicker_Date.Value.Date + dateTimePicker_Time.Value.TimeOfDay)).ToUnixTimeSeconds();
-                testPreparation.starttime = StartTime;
+                testPreparation.starttime = ((DateTimeOffset)(dateTimePicker_Date.Value.Date + dateTimePicker_Time.Value.TimeOfDay)).ToUnixTimeSeconds();
 
                 try // send
                 {
                     if (await restAPI.RegisterBravebexTest(testPreparation))
                     {
-                        MaterialDialog qrcodeDialog = new MaterialDialog(this, Universal.Localizer.GetString("Success"), Universal.Localizer.GetString("Test registered successfuly!"), Universal.Localizer.GetString("OK"));
-                        qrcodeDialog.ShowDialog(this);
+                        MaterialDialog resultDialog = new MaterialDialog(this, Universal.Localizer.GetString("Success"), Universal.Localizer.GetString("Test registered successfuly!"), Universal.Localizer.GetString("OK"));
+                        resultDialog.ShowDialog(this);
 
-                        mTabControl_Log.SelectedIndex = 0; 
+                        mTabControl_Main.SelectedIndex = 0; 
                         // The form is cleared only after a successful registration. After an
                         // error, the entries stay for another attempt.
                         clearRegistrationForm();
                     }
                     else
                     {
-                        MaterialDialog qrcodeDialog = new MaterialDialog(this, Universal.Localizer.GetString("Error"), Universal.Localizer.GetString("Test not registered!"), Universal.Localizer.GetString("OK"));
-                        qrcodeDialog.ShowDialog(this);
+                        MaterialDialog resultDialog = new MaterialDialog(this, Universal.Localizer.GetString("Error"), Universal.Localizer.GetString("Test not registered!"), Universal.Localizer.GetString("OK"));
+                        resultDialog.ShowDialog(this);
                     }
 
                 }
@@ -1677,10 +1675,10 @@ namespace Selrotra
             var searchValue = mTB_CarMaker.Text;
 
             //Wenn Text der gleiche wie die Listboxselection --> Abbrechen
-            var selectedItem = mLB_Autocomplete.SelectedIndex;
+            var selectedIndex = mLB_Autocomplete.SelectedIndex;
             // If the text already equals the highlighted suggestion, it was just accepted from the
             // list. Querying again would reopen the list.
-            if(( selectedItem >= 0) && (selectedItem < mLB_Autocomplete.Items.Count))
+            if(( selectedIndex >= 0) && (selectedIndex < mLB_Autocomplete.Items.Count))
             {
                 if (mLB_Autocomplete.Items[mLB_Autocomplete.SelectedIndex].Text == searchValue)
                 {
@@ -1693,12 +1691,12 @@ namespace Selrotra
 
             try
             {
-                manufacturer = await restAPI.GetCarManufAsync(searchValue);
+                manufacturers = await restAPI.GetCarManufAsync(searchValue);
                 if (searchValue != mTB_CarMaker.Text) return;   // a reply for older text
                 mLB_Autocomplete.Items.Clear();
-                if (manufacturer.Count > 0)
+                if (manufacturers.Count > 0)
                 {
-                    foreach (var item in manufacturer)
+                    foreach (var item in manufacturers)
                     {
                         mLB_Autocomplete.Items.Add(new MaterialListBoxItem(item.name, item.id.ToString()));
                     }
@@ -1774,8 +1772,8 @@ namespace Selrotra
             var searchValue = mTB_CarModel.Text;
             
             //Wenn Text der gleiche wie die Listboxselection --> Abbrechen
-            var selectedItem = mLB_Autocomplete.SelectedIndex;
-            if ((selectedItem >= 0) && (selectedItem < mLB_Autocomplete.Items.Count))
+            var selectedIndex = mLB_Autocomplete.SelectedIndex;
+            if ((selectedIndex >= 0) && (selectedIndex < mLB_Autocomplete.Items.Count))
             {
                 if (mLB_Autocomplete.Items[mLB_Autocomplete.SelectedIndex].Text == searchValue)
                 {
@@ -1833,9 +1831,9 @@ namespace Selrotra
         {
             // The list is placed directly under the active text box, at the same width and 200 px
             // high.
-            Point autcompPos = mTB_autocomplete.Location;
-            autcompPos += new Size(0, mTB_autocomplete.Size.Height);
-            mLB_Autocomplete.Location = autcompPos;
+            Point autocompletePos = mTB_autocomplete.Location;
+            autocompletePos += new Size(0, mTB_autocomplete.Size.Height);
+            mLB_Autocomplete.Location = autocompletePos;
             mLB_Autocomplete.Size = new Size(mTB_autocomplete.Size.Width, 200);
         }
 
@@ -1897,16 +1895,16 @@ namespace Selrotra
         {
             // Any positive wheel delta counts as one step up, and any negative delta as one step
             // down, whatever its size.
-            int wheelirection = (e.Delta < 0) ? -1 : 1;
+            int wheelDirection = (e.Delta < 0) ? -1 : 1;
 
             int index = mLB_Autocomplete.SelectedIndex;
-            if (wheelirection == 1)            //up
+            if (wheelDirection == 1)            //up
             {
                 if (index > 0)
                     mLB_Autocomplete.SelectedIndex--;
                 mLB_Autocomplete.ScrollManual(1);
             }
-            else if (wheelirection == -1)          // down
+            else if (wheelDirection == -1)          // down
             {
                 if (index < mLB_Autocomplete.Items.Count - 1)
                     mLB_Autocomplete.SelectedIndex++;

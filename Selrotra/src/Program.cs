@@ -23,8 +23,8 @@ namespace Selrotra
 
 
             // Check if the program is already running
-            bool createdNew = false;
-            while (!createdNew)
+            bool onlyInstance = false;
+            while (!onlyInstance)
             {
                 // The running process is included in the count, so more than one match means
                 // another copy is open. Matching is by executable file name without extension, so
@@ -40,7 +40,7 @@ namespace Selrotra
                 }
                 else
                 {
-                    createdNew = true;
+                    onlyInstance = true;
                 }
             }    
 

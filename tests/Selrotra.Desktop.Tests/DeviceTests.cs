@@ -332,7 +332,7 @@ namespace Selrotra.Desktop.Tests
                 Assert.Equal(new[] { "connecting to Workshop", "connected, IP 127.0.0.1" }, Get<ListBox>(wifi, "listBoxLog").Items.Cast<string>());
 
                 // The file as a user picks it: the update goes over the port, the device reports the new version.
-                Call(form, "mB_FirmwareUpadet_Click", null, EventArgs.Empty);
+                Call(form, "mB_FirmwareUpdate_Click", null, EventArgs.Empty);
                 FirmwareForm firmware = form.OwnedForms.OfType<FirmwareForm>().Single();
                 string file = Path.Combine(standIns.Dir, "firmware.bin");
                 File.WriteAllText(file, "BRAVEBEX-FW 2.3\nimage\n");
