@@ -60,8 +60,7 @@ namespace Selrotra
       // declared in the manifest.
       if (Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.N)
       {
-        string PackageName = Xamarin.Essentials.AppInfo.PackageName;
-        uri = AndroidX.Core.Content.FileProvider.GetUriForFile(context, PackageName + ".fileProvider", file);
+        uri = AndroidX.Core.Content.FileProvider.GetUriForFile(context, Xamarin.Essentials.AppInfo.PackageName + ".fileProvider", file);
       }
 
       else

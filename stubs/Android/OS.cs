@@ -12,7 +12,10 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        N = 24
+        N = 24,
+        Q = 29,
+        S = 31,
+        Tiramisu = 33
     }
 
     public static class Build

@@ -28,11 +28,11 @@ namespace Selrotra.Droid
       // Only pickers with an Image get the custom background. Others keep the default.
       if (Control != null && Element != null && !string.IsNullOrEmpty(element.Image))
       {
-        Control.Background = (Drawable)AddPickerStyles(element.Image);
+        Control.Background = AddPickerStyles(element.Image);
       }
     }
 
-    public LayerDrawable AddPickerStyles(string imagePath)
+    public LayerDrawable AddPickerStyles(string drawableName)
     { 
       ShapeDrawable border = new ShapeDrawable(); 
       border.Paint.Color = Android.Graphics.Color.Gray; 
@@ -41,20 +41,19 @@ namespace Selrotra.Droid
       // Layer 0 is a gray stroke border, and layer 1 is the image drawn over it at the right edge.
       LayerDrawable layerDrawable = new LayerDrawable(new Drawable[] {
         border, 
-        GetDrawable(imagePath) }); 
+        GetDrawable(drawableName) }); 
 
       layerDrawable.SetLayerInset(0, 0, 0, 0, 0); 
       return layerDrawable; 
     } 
     
-    private BitmapDrawable GetDrawable(string imagePath)
+    private BitmapDrawable GetDrawable(string drawableName)
     {
-      // imagePath is a drawable resource name, not a file path. The resource must be a bitmap, or
-      // the cast below throws.
-      int resourceId = Resources.GetIdentifier(imagePath, "drawable", Context.PackageName); 
-      Bitmap b = ((BitmapDrawable)ContextCompat.GetDrawable(Context, resourceId)).Bitmap; 
+      // The resource named must be a bitmap, or the cast below throws.
+      int resourceId = Resources.GetIdentifier(drawableName, "drawable", Context.PackageName); 
+      Bitmap bitmap = ((BitmapDrawable)ContextCompat.GetDrawable(Context, resourceId)).Bitmap; 
       // The image is scaled to a fixed 20x15 pixels at every screen density.
-      return new BitmapDrawable(Resources, Bitmap.CreateScaledBitmap(b, 20, 15, true)) {
+      return new BitmapDrawable(Resources, Bitmap.CreateScaledBitmap(bitmap, 20, 15, true)) {
         Gravity = Android.Views.GravityFlags.Right
       };
     } 

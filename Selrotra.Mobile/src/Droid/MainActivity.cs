@@ -78,9 +78,7 @@ namespace Selrotra.Droid
       // any USB permission dialog.
       if (usbSerialPort == null) await (usbSearch = FindConnectedUSBSerialPorts());
 
-      AndroidSpecificCode androidSpecificCode = new AndroidSpecificCode();
-      App app = new App(androidSpecificCode);
-      LoadApplication(app);
+      LoadApplication(new App(new AndroidSpecificCode()));
     }
 
     protected override async void OnResume()
@@ -141,51 +139,51 @@ namespace Selrotra.Droid
     // 31, _connect and _location are ignored.
     private string[] createPermissionStrings(bool _connect, bool _scan, bool _location, bool _advertise)
     {
-      List<string> array = new List<string>();
-      int version = (int)Build.VERSION.SdkInt;
+      List<string> permissions = new List<string>();
+      BuildVersionCodes version = Build.VERSION.SdkInt;
 
       // API 31 introduced separate Bluetooth connect, scan and advertise permissions.
-      if (version >= 31)
+      if (version >= BuildVersionCodes.S)
       {
-        if (_connect) array.Add(Android.Manifest.Permission.BluetoothConnect.ToString());
+        if (_connect) permissions.Add(Android.Manifest.Permission.BluetoothConnect);
 
-        if (_scan) array.Add(Android.Manifest.Permission.BluetoothScan.ToString());
+        if (_scan) permissions.Add(Android.Manifest.Permission.BluetoothScan);
 
         if (_location)
         {
-          array.Add(Android.Manifest.Permission.AccessFineLocation.ToString());
-          array.Add(Android.Manifest.Permission.AccessCoarseLocation.ToString());
-          array.Add(Android.Manifest.Permission.AccessBackgroundLocation.ToString());
+          permissions.Add(Android.Manifest.Permission.AccessFineLocation);
+          permissions.Add(Android.Manifest.Permission.AccessCoarseLocation);
+          permissions.Add(Android.Manifest.Permission.AccessBackgroundLocation);
         }
 
-        if (_advertise) array.Add(Android.Manifest.Permission.BluetoothAdvertise.ToString());
+        if (_advertise) permissions.Add(Android.Manifest.Permission.BluetoothAdvertise);
       }
       else
       {
-        array.Add(Android.Manifest.Permission.Bluetooth.ToString());
+        permissions.Add(Android.Manifest.Permission.Bluetooth);
 
         // From API 29, Bluetooth scanning needs fine rather than coarse location.
-        if (version >= 29)
+        if (version >= BuildVersionCodes.Q)
         {
-          array.Add(Android.Manifest.Permission.AccessFineLocation.ToString());
+          permissions.Add(Android.Manifest.Permission.AccessFineLocation);
         }
         else
         {
-          array.Add(Android.Manifest.Permission.AccessCoarseLocation.ToString());
+          permissions.Add(Android.Manifest.Permission.AccessCoarseLocation);
         }
 
         if (_scan | _advertise)
         {
-          array.Add(Android.Manifest.Permission.BluetoothAdmin.ToString());
+          permissions.Add(Android.Manifest.Permission.BluetoothAdmin);
 
-          if (version >= 29)
+          if (version >= BuildVersionCodes.Q)
           {
-            array.Add(Android.Manifest.Permission.AccessBackgroundLocation.ToString());
+            permissions.Add(Android.Manifest.Permission.AccessBackgroundLocation);
           }
         }
       }
 
-      return array.ToArray();
+      return permissions.ToArray();
     }
 
     public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
@@ -208,7 +206,7 @@ namespace Selrotra.Droid
       public override void OnReceive(Context context, Intent intent)
       {
         // The typed overload exists from API 33 (Tiramisu) on.
-        UsbDevice device = (int)Build.VERSION.SdkInt >= 33 ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
+        UsbDevice device = Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
           : intent.GetParcelableExtra(UsbManager.ExtraDevice) as UsbDevice;
         Android.Util.Log.Info(TAG, "USB device detached: " + device.DeviceName);
 
@@ -238,7 +236,7 @@ namespace Selrotra.Droid
       public override void OnReceive(Context context, Intent intent)
       {
         // The typed overload exists from API 33 (Tiramisu) on.
-        UsbDevice device = (int)Build.VERSION.SdkInt >= 33 ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
+        UsbDevice device = Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
           : intent.GetParcelableExtra(UsbManager.ExtraDevice) as UsbDevice;
         Android.Util.Log.Info(TAG, "USB device attached: " + device.DeviceName);
         
@@ -280,12 +278,12 @@ namespace Selrotra.Droid
         System.Collections.Generic.List<UsbSerialPort> ports = driver.Ports;
         System.Console.WriteLine(string.Format("+ {0}: {1} port{2}", driver, ports.Count, ports.Count == 1 ? string.Empty : "s"));
 
-        string deviceName = driver.Device.ProductName;
-        System.Console.WriteLine(deviceName);
+        string productName = driver.Device.ProductName;
+        System.Console.WriteLine(productName);
 
         // Only an exact product name match is used, and only its first port. If several adapters
         // match, the last one wins.
-        if (deviceName == "FT231X USB UART")
+        if (productName == "FT231X USB UART")
         {
           usbSerialPort = driver.Ports[0]; // Write into this global FIELD the most recent serial-USB hardware
           // The port is stored before access is granted. "permissionGranted" is sent only when the

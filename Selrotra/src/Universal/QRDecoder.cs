@@ -16,10 +16,10 @@ namespace Selrotra.Universal
             ImageFunctions imgfunc = new ImageFunctions();
             // Tries thresholds 224, 208, … 32 (13 passes); the bound ends the loop before the byte
             // would wrap below zero.
-            for (byte i = 0xE0; i > 0x11; i -= 0x10)
+            for (byte threshold = 0xE0; threshold > 0x11; threshold -= 0x10)
             {
-                Logger.Log("QR threshold", i.ToString());
-                using SKBitmap threshBmp = imgfunc.ThresholdBitmap(bmp, i);
+                Logger.Log("QR threshold", threshold.ToString());
+                using SKBitmap threshBmp = imgfunc.ThresholdBitmap(bmp, threshold);
                 var result = reader.Decode(threshBmp);
                 if(result != null)
                 {

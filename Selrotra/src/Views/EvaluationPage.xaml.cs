@@ -83,12 +83,11 @@ namespace Selrotra.Views
                 // captured first.
                 var isNewCamera = imgf.isNewCameraModel(bck);  
                 imgf.OptionalImageRotation(bck, isNewCamera);
-                var bck2 = bck;
                 var BackImage = imgf.windowDetection(bck);
                 // Progress reaches 0.25 after the back image, 0.5 after the front, 0.75 after UV
                 // and 1.0 after server validation. On error it jumps to 1.0.
                 this.materialProgressBar2.Progress = 0.25;
-                BackImage = imgf.CopyRegionToBitmap(bck2, imgf.Window_880_970);
+                BackImage = imgf.CopyRegionToBitmap(bck, imgf.Window_880_970);
                 BackImage = imgf.AWB_like_gimp(BackImage, 1);
                 bitmap_Back = BackImage;
                 Back.InvalidateSurface();
@@ -110,8 +109,8 @@ namespace Selrotra.Views
                 qr = imgf.AWB_like_gimp(qr, 0);
                 bitmap_QR = qr;
                 QRCode.InvalidateSurface();
-                QRDecoder QR = new QRDecoder();
-                string stripID = QR.Decode(qr);
+                QRDecoder qrDecoder = new QRDecoder();
+                string stripID = qrDecoder.Decode(qr);
                 QRCoder_Label.Text = stripID;
 
                 // UVImage:
@@ -129,9 +128,9 @@ namespace Selrotra.Views
                 Console.WriteLine(String.Format("Zeit: {0}", t1 - t0));
 
                 // Validate QRCode on Server:
-                TestStripValidationResult tsvr = await App.restAPI.ValidateQRCode(stripID);
-                if (tsvr.result == TestStripValidationResult.Validation.STRIP_NOT_REGISTERED) throw new BravebexException(Localizer.GetString("Test is not registered!"));
-                if (tsvr.result == TestStripValidationResult.Validation.ALREADY_USED) throw new BravebexException(Localizer.GetString("Test is already scanned!"));
+                TestStripValidationResult stripValidationResult = await App.restAPI.ValidateQRCode(stripID);
+                if (stripValidationResult.result == TestStripValidationResult.Validation.STRIP_NOT_REGISTERED) throw new BravebexException(Localizer.GetString("Test is not registered!"));
+                if (stripValidationResult.result == TestStripValidationResult.Validation.ALREADY_USED) throw new BravebexException(Localizer.GetString("Test is already scanned!"));
 
                 this.materialProgressBar2.Progress = 1.0;
 
@@ -142,7 +141,7 @@ namespace Selrotra.Views
                 testData.UVImage = UVImage;
                 testData.StripID = stripID;
                 testData.isValid = true;
-                testData.Minutes = tsvr.Minutes;
+                testData.Minutes = stripValidationResult.Minutes;
                 mB_EvalOK.IsEnabled = true;
             }
             catch (System.Net.WebException e)

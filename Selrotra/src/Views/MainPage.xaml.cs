@@ -152,18 +152,18 @@ namespace Selrotra.Views
         {
             try
             {
-                Version VersionNr = Assembly.GetExecutingAssembly().GetName().Version;
+                Version appVersion = Assembly.GetExecutingAssembly().GetName().Version;
 
                 // A null result means there is no newer version, and no dialog is shown.
-                var update = await App.restAPI.CheckForUpdate("selrotra",".apk", VersionNr, "Android");
+                var update = await App.restAPI.CheckForUpdate("selrotra",".apk", appVersion, "Android");
                 if (update != null)
                 {
-                    string result = Localizer.GetString("New software available: Version") + " " + update.Version +"\n";
+                    string message = Localizer.GetString("New software available: Version") + " " + update.Version +"\n";
                     // The changes section is added only when the translated text is not empty.
-                    if (update.LastChangesTranslated != "") result += Localizer.GetString("Changes:") + "\n" + update.LastChangesTranslated + "\n\n";
-                    result += Localizer.GetString("Would you like to download and install the update now?");
+                    if (update.LastChangesTranslated != "") message += Localizer.GetString("Changes:") + "\n" + update.LastChangesTranslated + "\n\n";
+                    message += Localizer.GetString("Would you like to download and install the update now?");
                     
-                    bool answer = await DisplayAlert(Localizer.GetString("Update available"), result,
+                    bool answer = await DisplayAlert(Localizer.GetString("Update available"), message,
                         Localizer.GetString("Yes"), Localizer.GetString("No"));
 
                     if (answer)

@@ -37,24 +37,21 @@ namespace Selrotra.Views
 		}
 		private void mTB_km_Leave(object sender, EventArgs e)
 		{
-			double num;
 			// A valid number is shown again with group separators, e.g. 123456 becomes "123,456"
 			// in an English culture.
-			if (checkNumber(mTB_km, out num)) mTB_km.Text = string.Format("{0:n0}", num);
+			if (checkNumber(mTB_km, out double km)) mTB_km.Text = string.Format("{0:n0}", km);
 			FormValidation();
 		}
 
 		private void mTB_OilChangeAt_Leave(object sender, EventArgs e)
 		{
-			double num;
-			if (checkNumber(mTB_OilChangeAt, out num)) mTB_OilChangeAt.Text = string.Format("{0:n0}", num);
+			if (checkNumber(mTB_OilChangeAt, out double km)) mTB_OilChangeAt.Text = string.Format("{0:n0}", km);
 			FormValidation();
 		}
 
 		private void mTB_OilDrivenKm_Leave(object sender, EventArgs e)
 		{
-			double num;
-			if (checkNumber(mTB_OilDrivenKm, out num)) mTB_OilDrivenKm.Text = string.Format("{0:n0}", num);
+			if (checkNumber(mTB_OilDrivenKm, out double km)) mTB_OilDrivenKm.Text = string.Format("{0:n0}", km);
 			FormValidation();
 		}
 
@@ -112,12 +109,12 @@ namespace Selrotra.Views
 			{
 				// A reply for text that has changed meanwhile is dropped; the newer text's own
 				// request fills the list.
-				manufacturer = await App.restAPI.GetCarManufAsync(compare);
+				manufacturers = await App.restAPI.GetCarManufAsync(compare);
 				if (compare != mTB_CarMaker.Text) return;
 				registerTestViewModel.AutocompleteItems.Clear();
-				if (manufacturer.Count > 0)
+				if (manufacturers.Count > 0)
 				{
-					foreach (Manuf man in manufacturer)
+					foreach (Manuf man in manufacturers)
 						registerTestViewModel.AutocompleteItems.Add(new ListViewCell() { Text = man.name, IdNr = man.id.ToString() });
 					// Clearing the selection lets the next typed text start a search again, since
 					// only a selected item that still matches suppresses the lookup.
@@ -154,8 +151,7 @@ namespace Selrotra.Views
 		//check number on text change
 		private void mTB_Year_TextChanged(object sender, TextChangedEventArgs e)
 		{
-			double num;
-			checkNumber(mTB_Year, out num);
+			checkNumber(mTB_Year, out _);
 			FormValidation();
 		}
 

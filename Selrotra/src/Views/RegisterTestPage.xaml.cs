@@ -19,7 +19,7 @@ namespace Selrotra.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RegisterTestPage : ContentPage
     {
-        List<Manuf> manufacturer;
+        List<Manuf> manufacturers;
 
         SKBitmap bitmap_QR;
 
@@ -476,9 +476,7 @@ namespace Selrotra.Views
             // applies the local offset for an unspecified or local DateTime, so starttime is the
             // Unix seconds of that local time.
             var testDate = registerTestViewModel.StartDate.Date + registerTestViewModel.StartTime;
-            var currUnixTimeStampInSeconds = ((DateTimeOffset)testDate).ToUnixTimeSeconds();
-            
-            testPreparation.starttime = currUnixTimeStampInSeconds;
+            testPreparation.starttime = ((DateTimeOffset)testDate).ToUnixTimeSeconds();
 
             try
             {
@@ -556,12 +554,12 @@ namespace Selrotra.Views
             {
                 if (entry != "")
                 {
-                    double value1 = Convert.ToDouble(entry);
+                    double number = Convert.ToDouble(entry);
                     // A negative value throws so that it uses the same catch path as a parse
                     // failure.
-                    if (value1 < 0)
+                    if (number < 0)
                         throw new Exception();
-                    value = value1;
+                    value = number;
                 }
                 else {
                     tb.HasError = false;

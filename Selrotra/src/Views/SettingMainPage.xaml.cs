@@ -55,17 +55,17 @@ namespace Selrotra.Views
 
         private void SetConfigureConnectionEnabled()
         {
-            // Index 0 is the connection type that has nothing to configure, so the configure
-            // button stays disabled for it.
-            btConfigureConnection.IsEnabled = settings_VM.ConnectionTypeIndex != 0;
-            // Device Wi-Fi setup is disabled while index 2 is the active connection type.
-            mB_WifiConfiguration.IsEnabled = !(settings_VM.ConnectionTypeIndex == 2);
+            // The USB connection has nothing to configure, so the configure button stays
+            // disabled for it.
+            btConfigureConnection.IsEnabled = settings_VM.ConnectionTypeIndex != (int)ConnectionMode.BRAVEBEX;
+            // Device Wi-Fi setup is disabled while Wi-Fi is the active connection type.
+            mB_WifiConfiguration.IsEnabled = !(settings_VM.ConnectionTypeIndex == (int)ConnectionMode.WIFI);
         }
 
         private async void ConnectionSelect_Clicked(object sender, EventArgs e)
         {
             // Keeps the old index so the link is only rebuilt when the choice really changes.
-            int Vorher = settings_VM.ConnectionTypeIndex;
+            int previousIndex = settings_VM.ConnectionTypeIndex;
             int connection = await MaterialDialog.Instance.SelectChoiceAsync(Localizer.GetString("Select the connection type you want to use"),
                 Settings_VM.Choices, settings_VM.ConnectionTypeIndex, Localizer.GetString("OK"), Localizer.GetString("Cancel"));
             // A negative result means the dialog was cancelled, and the current type is kept.
@@ -73,7 +73,7 @@ namespace Selrotra.Views
             {
                 settings_VM.ConnectionTypeIndex = connection;
                 ConnectionText.Text = settings_VM.ConnectionTypeText;
-                if (Vorher != connection)
+                if (previousIndex != connection)
                 {
                     // Disconnect must run before Connect so the new connection type replaces the
                     // old link.
@@ -86,13 +86,13 @@ namespace Selrotra.Views
 
         private async void OnSettingsClicked(object sender, EventArgs e)
         {
-            // Index 0 has no settings page and falls through without navigating.
+            // USB has no settings page and falls through without navigating.
             switch (settings_VM.ConnectionTypeIndex)
             {
-                case 1:
+                case (int)ConnectionMode.BT:
                     await Navigation.PushAsync(new SettingsBTPage(), true);
                     break;
-                case 2:
+                case (int)ConnectionMode.WIFI:
                     await Navigation.PushAsync(new SettingsWifiPage(), true);
                     break;
             }
@@ -121,11 +121,11 @@ namespace Selrotra.Views
                 BRAVEBEX_Status status;
                 // A null status leaves the shown device ID as it was.
                 if ((status = await App.bravebexDevice.getStatus()) != null) SetDeviceIDText(status.id);
-                var b = await App.bravebexDevice.getFront();
+                var snapshot = await App.bravebexDevice.getFront();
                 var imageFunctions = new ImageFunctions();
                 // White balance is corrected before the snapshot is shown.
-                b = imageFunctions.AWB_like_gimp(b, 0);
-                await Navigation.PushAsync(new ImageViewPage(b), false);
+                snapshot = imageFunctions.AWB_like_gimp(snapshot, 0);
+                await Navigation.PushAsync(new ImageViewPage(snapshot), false);
             }
             catch (System.Net.WebException e)
             {

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using XF.Material.Forms.UI.Dialogs;
-using XF.Material.Forms.UI.Dialogs.Configurations;
 using Selrotra.Resources;
 using Selrotra.Universal;
 using Android.Bluetooth;
@@ -34,7 +33,7 @@ namespace Selrotra.Views
             // On Android API level 31 and above, Bluetooth must be enabled before discovery;
             // otherwise the user is offered the system Bluetooth settings and the scan is
             // abandoned.
-            if (Device.OS == TargetPlatform.Android && (int)Android.OS.Build.VERSION.SdkInt >= 31)
+            if (Device.OS == TargetPlatform.Android && Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.S)
             {
                 if (!App.SpecificCode.isBluetoothEnabled(Android.App.Application.Context))
                 {
@@ -83,18 +82,18 @@ namespace Selrotra.Views
             // The label is built as "{name} ({address})", so splitting on spaces gives exactly two
             // parts only when the device name has no spaces; any other name yields more parts and
             // the selection is silently ignored.
-            string[] str = settingsBT_VM.bravebexDevices[index].Split(' ');
-            if (str.Length == 2)
+            string[] parts = settingsBT_VM.bravebexDevices[index].Split(' ');
+            if (parts.Length == 2)
             {
                 // The name part is stored as the device ID and broadcast so other subscribers of
                 // "SetDeviceID" pick up the new device.
-                BravebexProperty.DeviceID = str[0];
-                MessagingCenter.Send((object)this, "SetDeviceID", str[0]);
+                BravebexProperty.DeviceID = parts[0];
+                MessagingCenter.Send((object)this, "SetDeviceID", parts[0]);
                 // Strips the parentheses added when the label was built, leaving the bare address.
-                str[1] = str[1].Replace("(", "").Replace(")", "");
-                settingsBT_VM.BTAddress = str[1];
-                mTBTAddr.Text = str[1];
-                using (await MaterialDialog.Instance.LoadingDialogAsync("Connecting...", (MaterialLoadingDialogConfiguration)null))
+                parts[1] = parts[1].Replace("(", "").Replace(")", "");
+                settingsBT_VM.BTAddress = parts[1];
+                mTBTAddr.Text = parts[1];
+                using (await MaterialDialog.Instance.LoadingDialogAsync("Connecting..."))
                 {
                     // Disconnect then Connect run off the UI thread so the loading dialog stays
                     // responsive; the order makes the connection manager drop any old link before

@@ -34,9 +34,8 @@ namespace Selrotra.Views
         public async Task<Dictionary<string,string>> EnumerateAllServicesFromAllHosts()
         {
             Dictionary<string, string> devices_with_bravebexNames = new Dictionary<string, string>();
-            IReadOnlyList<IZeroconfHost> resp;
             var domains = await ZeroconfResolver.BrowseDomainsAsync();
-            resp = await ZeroconfResolver.ResolveAsync(
+            IReadOnlyList<IZeroconfHost> resp = await ZeroconfResolver.ResolveAsync(
                             domains.Select(g => g.Key)
                             );
             foreach (var host in resp)
