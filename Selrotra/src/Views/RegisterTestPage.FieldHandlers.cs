@@ -128,7 +128,7 @@ namespace Selrotra.Views
 		}
 
 		//autocomplete selection
-		private void mLB_Autocomplete_ItemSelected(object sender, ItemTappedEventArgs e)
+		private void mLB_Autocomplete_ItemTapped(object sender, ItemTappedEventArgs e)
 		{
 			ListViewCell lvc = (ListViewCell)e.Item;
             // The field entered last decides which text box gets the picked suggestion; anything
