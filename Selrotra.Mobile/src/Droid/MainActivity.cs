@@ -193,6 +193,13 @@ namespace Selrotra.Droid
       base.OnRequestPermissionsResult(requestCode, permissions, grantResults); // 2020-05-03
     }
 
+    // The typed overload exists from API 33 (Tiramisu) on.
+    static UsbDevice UsbDeviceOf(Intent intent)
+    {
+      return Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
+        : intent.GetParcelableExtra(UsbManager.ExtraDevice) as UsbDevice;
+    }
+
     class UsbDeviceDetachedReceiver : BroadcastReceiver
     {
       MainActivity activity;
@@ -205,9 +212,7 @@ namespace Selrotra.Droid
 
       public override void OnReceive(Context context, Intent intent)
       {
-        // The typed overload exists from API 33 (Tiramisu) on.
-        UsbDevice device = Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
-          : intent.GetParcelableExtra(UsbManager.ExtraDevice) as UsbDevice;
+        UsbDevice device = UsbDeviceOf(intent);
         Android.Util.Log.Info(TAG, "USB device detached: " + device.DeviceName);
 
         // Clearing the port makes the next OnResume search again.
@@ -235,9 +240,7 @@ namespace Selrotra.Droid
 
       public override void OnReceive(Context context, Intent intent)
       {
-        // The typed overload exists from API 33 (Tiramisu) on.
-        UsbDevice device = Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu ? intent.GetParcelableExtra(UsbManager.ExtraDevice, Java.Lang.Class.FromType(typeof(UsbDevice))) as UsbDevice
-          : intent.GetParcelableExtra(UsbManager.ExtraDevice) as UsbDevice;
+        UsbDevice device = UsbDeviceOf(intent);
         Android.Util.Log.Info(TAG, "USB device attached: " + device.DeviceName);
         
         try
